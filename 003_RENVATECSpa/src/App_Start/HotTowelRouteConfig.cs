@@ -1,0 +1,12 @@
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace RENVATEC.Spa.App_Start {
+    public static class HotTowelRouteConfig {
+        public static void RegisterHotTowelPreStart() {
+            RouteCollectionExtensions.MapRoute(RouteTable.Routes, "HotTowelMvc", "{controller}/{action}/{id}", new {
+                controller = "HotTowel", action = "Index", id = System.Web.Mvc.UrlParameter.Optional
+            });
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace RENVATEC.Spa
+{
+    /// <summary>
+    /// Provides access to the application container.
+    /// Reference example http://msdn.microsoft.com/en-us/library/dn178463(v=pandp.30).aspx
+    /// </summary>
+    public interface IContainerAccessor
+    {
+        Microsoft.Practices.Unity.IUnityContainer Container { get; }
+    }
+}
