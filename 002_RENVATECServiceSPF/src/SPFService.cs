@@ -7,9 +7,11 @@ using RENVATEC.Data;
 using RENVATEC.Data.Models;
 using RENVATEC.Data.Interfaces;
 using SPF.Client.Administration;
+using RENVATEC.Unity.Attributes;
 
 namespace RENVATEC.Service.SPF
 {
+    [IoC(IocBehavior.Enable, Lifetime = IocLifetime.PerSession)]
     public class SPFService : ISPFService
     {
         private readonly RENVATECLogger logger;

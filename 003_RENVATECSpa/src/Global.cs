@@ -7,7 +7,7 @@ using System.Web.Http.ModelBinding;
 using System.Web.Mvc;
 using System.Web.Routing;
 using System.Web.SessionState;
-using Microsoft.Practices.Unity;
+using Unity;
 using RENVATEC.Unity;
 using RENVATECStrings;
 using System.Net.Http;
@@ -111,11 +111,11 @@ namespace RENVATEC.Spa
 
                         if (sessObject.SPFuser.HasProductViewLicense)
                         {
-                            _QDASServices.CheckinLicense(RENVATECLicType.renvatecLicTypeProductView);
+                            _QDASServices.CheckinLicense(RENVATECLicType.RENVATECProductLic);
                         }
                         if (sessObject.SPFuser.HasPulseViewLicense)
                         {
-                            _QDASServices.CheckinLicense(RENVATECLicType.renvatecLicTypePulseView);
+                            _QDASServices.CheckinLicense(RENVATECLicType.RENVATECPulseLic);
                         }
                     }
                 }

@@ -6,6 +6,6 @@ namespace RENVATEC.Spa
     /// </summary>
     public interface IContainerAccessor
     {
-        Microsoft.Practices.Unity.IUnityContainer Container { get; }
+        global::Unity.IUnityContainer Container { get; }
     }
 }

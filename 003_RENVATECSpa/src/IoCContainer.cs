@@ -1,6 +1,6 @@
 using System.Web;
 using System.Web.Http.Dependencies;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace RENVATEC.Spa
 {

@@ -29,6 +29,7 @@ public class UploadController : ApiController
         {
             string root = HttpContext.Current.Server.MapPath("~/Uploads");
             var provider = new MultipartFormDataStreamProvider(root);
+            Directory.CreateDirectory(filePath);
             
 
             Request.Content.ReadAsMultipartAsync(provider)
@@ -56,14 +57,14 @@ public class UploadController : ApiController
                      
 
                      return "File uploaded as " + filePath;
-                 });
+                 }).ToList();
 
 
-             });
+             }).Wait();
 
 
             string ret = "{'Success': true, 'FilePath': '" + rel_filePath + "'}";
-            return Request.CreateResponse(HttpStatusCode.OK, ret, new MediaTypeHeaderValue("text/html"));
+            return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(ret, System.Text.Encoding.UTF8, "text/html") };
         }
         catch (System.Exception e)
         {

@@ -1,6 +1,11 @@
 using RENVATEC.Spa.Controllers;
 using System.Net.Http.Formatting;
 using System.Web.Http;
+using System.Web.Http.WebHost;
+using System.Web.Routing;
+using System.Web.SessionState;
+
+[assembly: WebActivator.PreApplicationStartMethod(typeof(RENVATEC.Spa.App_Start.BreezeWebApiConfig), "RegisterBreezePreStart")]
 
 namespace RENVATEC.Spa.App_Start
 {
@@ -11,10 +16,24 @@ namespace RENVATEC.Spa.App_Start
     {
         public static void RegisterBreezePreStart()
         {
-            GlobalConfiguration.Configuration.Routes.MapHttpRoute(
+            // The API needs session state; this host gives it only to handlers that ask for it.
+            RouteTable.Routes.MapHttpRoute(
                 "BreezeApi",
                 "api/{controller}/{action}"
-            );
+            ).RouteHandler = new SessionRouteHandler();
         }
+    }
+
+    internal class SessionRouteHandler : IRouteHandler
+    {
+        public System.Web.IHttpHandler GetHttpHandler(RequestContext requestContext)
+        {
+            return new SessionControllerHandler(requestContext.RouteData);
+        }
+    }
+
+    internal class SessionControllerHandler : HttpControllerHandler, IRequiresSessionState
+    {
+        public SessionControllerHandler(RouteData routeData) : base(routeData) { }
     }
 }

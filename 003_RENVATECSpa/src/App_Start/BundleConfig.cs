@@ -1,6 +1,5 @@
 using System.Web;
 using System.Web.Optimization;
-using RENVATEC.Unity.Bundles;
 
 namespace RENVATEC.Spa.App_Start
 {

@@ -1,6 +1,8 @@
 using System.Web.Mvc;
 using System.Web.Routing;
 
+[assembly: WebActivator.PreApplicationStartMethod(typeof(RENVATEC.Spa.App_Start.HotTowelRouteConfig), "RegisterHotTowelPreStart")]
+
 namespace RENVATEC.Spa.App_Start {
     public static class HotTowelRouteConfig {
         public static void RegisterHotTowelPreStart() {

@@ -373,7 +373,7 @@ namespace RENVATEC.Spa.Controllers
                 var appMercurialRevision = VersionInfo.MercurialRevision;
                 var appCopyright = RENVATECAssemblyInfo.GetObj().EntryAssemblyAttrib("copyright");
                 var isLoginWithDomainAccount = false;
-                WindowsIdentity currentUser = HttpContext.Current.Request.LogonUserIdentity;
+                WindowsIdentity currentUser = HttpContext.Current.Request.IsAuthenticated ? HttpContext.Current.Request.LogonUserIdentity : null;
                 if (currentUser != null)
                 {
                     isLoginWithDomainAccount = currentUser.IsAuthenticated && !currentUser.IsAnonymous;

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.cs" Inherits="RENVATEC.Spa.MvcApplication" Language="C#" %>

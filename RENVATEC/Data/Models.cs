@@ -1,0 +1,361 @@
+using System;
+using System.Collections.Generic;
+
+namespace RENVATEC.Data.Models
+{
+    /// <summary>The answer of an action that reports success and a message.</summary>
+    public class BreezeQueryResult
+    {
+        public bool IsSuccess { get; set; }
+        public string Message { get; set; }
+    }
+
+    /// <summary>A tab of Settings/ServerSettings.xml's CustomTabs.</summary>
+    public class CustomPage
+    {
+        public string Name { get; set; }
+        public string Url { get; set; }
+        public string Title { get; set; }
+    }
+
+    public class RENVATECFactory
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string Note { get; set; }
+        public IList<RENVATECMachine> RENVATECMachines { get; set; }
+    }
+
+    public class RENVATECSubFactory
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class RENVATECMachine
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string RENVATECMachineType { get; set; }
+        public double RENVATECMachineStandardTime { get; set; }
+        public string RENVATECMachinePictureFile { get; set; }
+        public string RENVATECFilePictureURL { get; set; }
+        public string RENVATECFilePictureSmallURL { get; set; }
+        public bool HasPulseData { get; set; }
+        public IList<PulseHub> PulseHubs { get; set; }
+        public IList<RENVATECMachineProgramRel> RENVATECMachineProgramRels { get; set; }
+    }
+
+    /// <summary>A program linked to a machine.</summary>
+    public class RENVATECMachineProgramRel
+    {
+        public RENVATECProgram RENVATECProgram { get; set; }
+    }
+
+    public class RENVATECProgram
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string VersionNumber { get; set; }
+        public string Note { get; set; }
+        public string RENVATECProgramPictureFile { get; set; }
+        public string RENVATECFilePictureURL { get; set; }
+    }
+
+    public class RENVATECFile
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class RENVATECRole
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class RENVATECActivity
+    {
+        public DateTime OperationDate { get; set; }
+        public string UserName { get; set; }
+        public string Operation { get; set; }
+        public string Note { get; set; }
+    }
+
+    /// <summary>One point or slice of a chart: Name and Data (Data2 for a second series), or joined lists.</summary>
+    public class RENVATECReportData
+    {
+        public string Name { get; set; }
+        public double Data { get; set; }
+        public double Data2 { get; set; }
+        public string DataList { get; set; }
+        public string DataList1 { get; set; }
+        public string Content { get; set; }
+    }
+
+    /// <summary>One run of a routine on a machine.</summary>
+    public class RENVATECExecuteRecord
+    {
+        public RENVATECMachine RENVATECMachine { get; set; }
+        public string RENVATECExecuteRecordRoutineName { get; set; }
+        public string RENVATECExecuteRecordStartTimeString { get; set; }
+        public string RENVATECExecuteRecordDuration { get; set; }
+        public string Note { get; set; }
+    }
+
+    /// <summary>A measurement report of a machine.</summary>
+    public class RENVATECReport
+    {
+        public string RENVATECReportReportFile { get; set; }
+        public bool IsAllDimensionsInTolerance { get; set; }
+        public string Note { get; set; }
+    }
+
+    public class RENVATECInfoNotify
+    {
+    }
+
+    public class RENVATECMachineTemperature
+    {
+    }
+
+    public class RENVATECStatus
+    {
+        public DateTime Time { get; set; }
+    }
+
+    public enum WorkflowStatus
+    {
+        Active,
+        Paused
+    }
+
+    public class RENVATECWorkflow
+    {
+    }
+
+    public class RENVATECWorkflowStep
+    {
+    }
+
+    public class RENVATECWorkflowStepAction
+    {
+    }
+
+    #region Products
+
+    /// <summary>A product or part, with its children in the assembly.</summary>
+    public class RENVATECPart
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string RENVATECProductId { get; set; }
+        public int QDASPartId { get; set; }
+        public IList<RENVATECPart> PartChildren { get; set; }
+        public IList<MMSCADRevision> CadRevisions { get; set; }
+    }
+
+    public class MMSCADRevision
+    {
+        public string UID { get; set; }
+        public string RevisionNumber { get; set; }
+        public string RevisionState { get; set; }
+        public DateTime CreationDate { get; set; }
+        public string CadFileUrl { get; set; }
+        public IList<RENVATECInspectionPlan> InspectionPlans { get; set; }
+        public bool QdasDataLoaded { get; set; }
+        public string QdasCharacteristicIds { get; set; }
+    }
+
+    /// <summary>The kinds of inspection plan: a CIM plan or a Python program.</summary>
+    public enum RENVATECPlanDataTypes
+    {
+        CIM,
+        Python
+    }
+
+    public class RENVATECInspectionPlan
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string DataType { get; set; }
+        public string Version { get; set; }
+        public IList<RENVATECFeature> Features { get; set; }
+    }
+
+    public class RENVATECFeature
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string FeatureType { get; set; }
+        public string Status { get; set; }
+        public RENVATEC3DPoint Location { get; set; }
+        public RENVATEC3DVector Direction { get; set; }
+        public IList<RENVATECDimension> Dimensions { get; set; }
+    }
+
+    public class RENVATEC3DPoint
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
+    }
+
+    public class RENVATEC3DVector
+    {
+        public double I { get; set; }
+        public double J { get; set; }
+        public double K { get; set; }
+    }
+
+    public class RENVATECDimension
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string Type { get; set; }
+        public QDASCharacteristic Characteristic { get; set; }
+    }
+
+    /// <summary>The colour map of a part revision and the camera it is seen from.</summary>
+    public class ColorMapCriteria
+    {
+        public string colorMapId { get; set; }
+        public string colorMapType { get; set; }
+        public int numberCycles { get; set; }
+        public int cyclesPerSecond { get; set; }
+        public string startDate { get; set; }
+        public string endDate { get; set; }
+        public double negativeLowerValue { get; set; }
+        public double positiveLowerValue { get; set; }
+        public int negativeStepCount { get; set; }
+        public int positiveStepCount { get; set; }
+        public string revisionId { get; set; }
+        public string partId { get; set; }
+        public string productId { get; set; }
+        public double positionX { get; set; }
+        public double positionY { get; set; }
+        public double positionZ { get; set; }
+        public double targetX { get; set; }
+        public double targetY { get; set; }
+        public double targetZ { get; set; }
+        public double orientationW { get; set; }
+        public double orientationX { get; set; }
+        public double orientationY { get; set; }
+        public double orientationZ { get; set; }
+    }
+
+    #endregion
+
+    #region QDAS
+
+    public class QDASPart
+    {
+        public int id { get; set; }
+    }
+
+    public class QDASCharacteristic
+    {
+        public int charId { get; set; }
+        public string status { get; set; }
+    }
+
+    public class QDASChartType
+    {
+    }
+
+    public class QDASChartRequest
+    {
+    }
+
+    #endregion
+
+    #region Pulse
+
+    public class UXVODCriteria
+    {
+    }
+
+    public class PulseFactory
+    {
+        public PulseFactory()
+        {
+            PulseMachines = new List<PulseMachine>();
+        }
+
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public List<PulseMachine> PulseMachines { get; set; }
+    }
+
+    /// <summary>A machine with its sensor hubs, its selected sensors and their states.</summary>
+    public class PulseMachine : RENVATECMachine
+    {
+        public PulseMachine()
+        {
+            PulseSensors = new List<PulseSensor>();
+            PulseTypeStates = new PulseTypeStates();
+        }
+
+        public string RENVATECFactoryUID { get; set; }
+        public List<PulseSensor> PulseSensors { get; set; }
+        public PulseTypeStates PulseTypeStates { get; set; }
+    }
+
+    public class PulseTypeStates
+    {
+        public int MachinePulseState { get; set; }
+    }
+
+    public class PulseHub
+    {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public bool IsAssigned { get; set; }
+        public List<PulseSensor> PulseSensors { get; set; }
+    }
+
+    public class PulseSensor
+    {
+        public string UID { get; set; }
+        public bool IsSelected { get; set; }
+    }
+
+    public class PulseChartData
+    {
+    }
+
+    public class PulseConfig
+    {
+    }
+
+    public class PulseDashboardConfig
+    {
+    }
+
+    public class PulseEvent
+    {
+    }
+
+    public class PulseEventReport
+    {
+    }
+
+    public class PulseReportingMachineHub
+    {
+    }
+
+    /// <summary>The event type ids of each kind of event a report can filter on.</summary>
+    public class PulseEventTypeIds
+    {
+        public List<int> TemperatureEventIdList { get; set; }
+        public List<int> HumidityEventIdList { get; set; }
+        public List<int> CrashEventIdList { get; set; }
+        public List<int> VibrationEventIdList { get; set; }
+        public List<int> PressureEventIdList { get; set; }
+        public List<int> LightEventIdList { get; set; }
+        public List<int> PCDMISEventIdList { get; set; }
+        public List<int> PCDMISControllerEventList { get; set; }
+    }
+
+    #endregion
+}

@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using RENVATEC.Data;
+using RENVATEC.Data.Models;
+using RENVATEC.Unity.Attributes;
+using RENVATEC.Data.Interfaces;
+using SPF.Client.Administration;
+
+namespace RENVATEC.Service
+{
+    [IoC(IocBehavior.Enable, Lifetime = IocLifetime.PerSession)]
+    public class RENVATECDataService : IMMSDataService, IDisposable
+    {
+        public void Dispose()
+        {
+        }
+
+        public RENVATECUser Login(RENVATECParameters parameters)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void LogOut()
+        {
+            throw new NotImplementedException();
+        }
+
+        public RENVATECUser GetCurrentUser()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<string> GetLoginUserPermissions()
+        {
+            throw new NotImplementedException();
+        }
+
+        public SPFSession GetSPFSession()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECFactory> GetFactories()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetCurrentFactory(string factoryName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECSubFactory> GetSubFactories(string factoryUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public RENVATECFactory RefreshFactoryData(string factoryUID, bool isRefreshStatus)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetUserFactoryRestrict(string userUID, List<RENVATECFactory> factories)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<string> GetFactoryProductionCurrencyList()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string CurrencyCodeMapper(string currencyCode)
+        {
+            throw new NotImplementedException();
+        }
+
+        public RENVATECMachine GetMachineData(string factoryUID, string machineUID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<string> GetMachineCategories()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<string> GetMachineCategoryTypes(string categoryName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECProgram> GetFactoryPrograms(string factoryUID, bool isCacheData)
+        {
+            throw new NotImplementedException();
+        }
+
+        public RENVATECProgram GetProgramData(string programUidOrName, string programVersion)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetProgramData(string programUID, List<RENVATECFile> programFiles, List<RENVATECFile> restoreFiles, List<RENVATECFactory> factories)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetProgramsMachinesRel(List<RENVATECProgram> programs, List<RENVATECMachine> machines)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetProgramMachineRel(string programUID, string machineUID, bool isAddRelationship)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object GetProgramScheduler()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<string> DownloadProgram(string programUID, string machineUID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<string> DownloadProgramFiles(string programUID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void RunProgramDownloadTask(bool isAllPrograms, string programUID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECFile> GetProgramTerminatedFiles(string programUID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECUser> GetUsers()
+        {
+            throw new NotImplementedException();
+        }
+
+        public RENVATECUser GetUserData(string userUidOrName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECRole> GetRENVATECRoles()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECRole> GetUserRENVATECRoles(string userUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetUserRoles(string userUid, List<RENVATECRole> roles)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void LockUser(string userName, string serverName, string siteName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public object GetRENVATECOptions()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMachineUsingDetailChartData(string machineUID, DateTime startDate, DateTime endDate)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECExecuteRecord> CreateMachineUsingDetailTextData(string machineUID, DateTime startDate, DateTime endDate, bool isGetFromDB)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMachineUsingPieChartData(string machineUID, string startDate, string endDate, string workTime)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMachineUsingUptimeChartData(string machineUID, DateTime startDate, DateTime endDate)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMachineUsingRateChartData(List<RENVATECMachine> machines, string startDate, string endDate, string workTime)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMachineUsingEffectiveChartData(List<RENVATECMachine> machines, string startDate, string endDate, string workTime)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMachineStatusHours(List<RENVATECMachine> machines, string startDate, string endDate, string workTime)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateUserRateChartData(List<RENVATECUser> users, DateTime startDate, DateTime endDate, string workTimeUnit)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMeasurementQualifiedChartData(List<RENVATECMachine> machines, DateTime startDate, DateTime endDate)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateMeasurementQualifiedChartDataByFilter(string dateFilter)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReport> SearchMeasurementReport(List<RENVATECMachine> machines, DateTime startDate, DateTime endDate, bool isGetFromDB)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReport> SearchMeasurementReportByCount(string queryCount)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string GetReportFileURL(string reportUID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECActivity> SearchLogData(DateTime startDate, DateTime endDate, List<RENVATECUser> users, IList<string> operations, bool isGetFromDB, bool isNewestFirst)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECInfoNotify> GetNotifications(int days)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECFactory> CreateFactoriesDashboardReportData(string dateFilter)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateDevicePerformanceDataForFactories(string dateFilter)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECReportData> CreateOperatorPerformanceDataForFactories(string dateFilter)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECWorkflow> GetWorkflows()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECWorkflowStep> GetWorkflowSteps(string workflowUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void DeleteWorkflow(string workflowUid, string workflowObjectUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void PauseResumeWorkflow(string workflowUid, string workflowObjectUid, WorkflowStatus workflowStatus)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECWorkflowStep> GetMyWorkflowSteps()
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECWorkflowStepAction> GetActionsForMyTask(string workflowStepUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void PerformWorkflowStep(string workflowStepUid, int workflowStepActionType, string comment, string messageToNextStep)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ReassignWorkflowStep(string workflowStepUid, IList<string> assigneeUids)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void UpdateWorkflow(RENVATECWorkflow workflow, RENVATECWorkflowStep workflowStep)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool GetObjWorkflowIsActive(string objUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECWorkflow> GetObjWorkflowTemplates(string objUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IList<RENVATECWorkflowStep> GetActiveWorkflowSteps(string objUid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void AttachWorkflowToObject(string objUID, string workflowTemplateUID)
+        {
+            throw new NotImplementedException();
+        }
+
+    }
+}
