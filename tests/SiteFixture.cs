@@ -107,5 +107,19 @@ namespace RENVATEC.Tests
         {
             return JToken.Parse(client.Get(url));
         }
+
+        public static JToken SignIn(this HttpClient client, string userName, string password, bool isDomainAccount = false)
+        {
+            return client.GetJson("/api/Breeze/Login?userName=" + userName + "&password=" + password
+                + "&isDomainAccount=" + isDomainAccount + "&languageName=en");
+        }
+
+        public static JToken PostJson(this HttpClient client, string url, JToken body)
+        {
+            HttpResponseMessage response = client.PostAsync(url, new StringContent(body.ToString(), System.Text.Encoding.UTF8, "application/json")).Result;
+            string answer = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.IsSuccessStatusCode, url + " answered " + (int)response.StatusCode + ": " + answer);
+            return JToken.Parse(answer);
+        }
     }
 }

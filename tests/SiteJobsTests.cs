@@ -79,6 +79,7 @@ namespace RENVATEC.Tests
         public void CustomPagesAreTheCompleteTabsOfServerSettings()
         {
             string settings = site.SitePath("Settings/ServerSettings.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(settings));
             Assert.Equal("[]", client.Get("/api/Breeze/GetCustomPages"));
             File.WriteAllText(settings, "<ServerSettings><Settings ServerName=\"localhost\" /><CustomTabs>"
                 + "<Tab name=\"Help\" url=\"http://localhost/help\" title=\"Help pages\" /><Tab name=\"NoUrl\" title=\"t\" /></CustomTabs></ServerSettings>");

@@ -13,6 +13,7 @@ namespace RENVATEC.Data.Interfaces
         RENVATECUser GetCurrentUser();
         IList<string> GetLoginUserPermissions();
         SPFSession GetSPFSession();
+        string SaveEntity(object entity, string entityState);
 
         IList<RENVATECFactory> GetFactories();
         void SetCurrentFactory(string factoryName);

@@ -23,6 +23,7 @@ namespace RENVATEC.Data.Models
         public string UID { get; set; }
         public string Name { get; set; }
         public string Note { get; set; }
+        public string RENVATECFactoryProductionCurrency { get; set; }
         public IList<RENVATECMachine> RENVATECMachines { get; set; }
     }
 
@@ -30,12 +31,18 @@ namespace RENVATEC.Data.Models
     {
         public string UID { get; set; }
         public string Name { get; set; }
+        public string Note { get; set; }
+        public string RENVATECFactoryUID { get; set; }
     }
 
     public class RENVATECMachine
     {
         public string UID { get; set; }
         public string Name { get; set; }
+        public string Note { get; set; }
+        public string RENVATECFactoryUID { get; set; }
+        public string RENVATECSubFactoryUID { get; set; }
+        public string RENVATECMachineCategory { get; set; }
         public string RENVATECMachineType { get; set; }
         public double RENVATECMachineStandardTime { get; set; }
         public string RENVATECMachinePictureFile { get; set; }
@@ -72,6 +79,8 @@ namespace RENVATEC.Data.Models
     {
         public string UID { get; set; }
         public string Name { get; set; }
+        /// <summary>The permissions the role grants, separated by ';'.</summary>
+        public string Permissions { get; set; }
     }
 
     public class RENVATECActivity
@@ -296,7 +305,6 @@ namespace RENVATEC.Data.Models
             PulseTypeStates = new PulseTypeStates();
         }
 
-        public string RENVATECFactoryUID { get; set; }
         public List<PulseSensor> PulseSensors { get; set; }
         public PulseTypeStates PulseTypeStates { get; set; }
     }

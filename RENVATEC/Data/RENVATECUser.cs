@@ -11,12 +11,13 @@ namespace RENVATEC.Data
         public string Name { get; set; }
         public string SPFLoginName { get; set; }
         public string Email { get; set; }
+        /// <summary>Only read when a user is saved; never answered.</summary>
+        public string Password { get; set; }
         public bool IsLocked { get; set; }
         public bool IsDomainAccount { get; set; }
         public string Note { get; set; }
         public DateTime LoginTime { get; set; }
         public IList<string> Permissions { get; set; }
-        public IList<string> FactoryRestrict { get; set; }
         public bool IsPlantView { get; private set; }
         public bool HasProductViewLicense { get; set; }
         public bool HasPulseViewLicense { get; set; }

@@ -13,7 +13,6 @@ namespace QDAS
         public bool QDASEnabled { get; set; }
         public void Disconnect()
         {
-            throw new NotImplementedException();
         }
 
         public IDictionary<string, QDASPart> GetAllParts()

@@ -21,7 +21,6 @@ namespace RENVATEC.Service
 
         public void close()
         {
-            throw new NotImplementedException();
         }
 
         public bool VODFramesExist(UXVODCriteria criteria)

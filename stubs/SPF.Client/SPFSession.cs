@@ -47,6 +47,19 @@ namespace SPF.Client.Administration
             LoginUser = null;
         }
 
+        /// <summary>Locks the account so that it can't sign in; needs no sign-in, as the server locks accounts itself.</summary>
+        public void LockUser(string userName)
+        {
+            store.Write(root =>
+            {
+                foreach (XElement user in root.Elements("Object").Where(e => (string)e.Attribute("ClassDefUID") == "SPFUser"
+                    && string.Equals((string)e.Attribute("Name"), userName, StringComparison.OrdinalIgnoreCase)))
+                {
+                    new SPFObject(this, user).SetPropertyValue("ISPFUser", "Locked", "True");
+                }
+            });
+        }
+
         public IObject GetObjectByUID(string uid)
         {
             return Objects(Read()).FirstOrDefault(o => o.UID == uid);
