@@ -12,7 +12,7 @@ run=$(mkdir -p "${RUN_DIR:-$root/run}" && cd "${RUN_DIR:-$root/run}" && pwd)
 site=$run/site
 spa=$root/003_RENVATECSpa
 
-if [ ! -f "$spa/bin/RENVATEC.Spa.dll" ] || [ -n "$(find "$root" -name '*.cs' -newer "$spa/bin/RENVATEC.Spa.dll" -not -path '*/obj/*' -not -path "$run/*" | head -1)" ]; then
+if [ ! -f "$spa/bin/RENVATEC.Spa.dll" ] || [ -n "$(find "$root" -name '*.cs' -newer "$spa/bin/RENVATEC.Spa.dll" -not -path '*/obj/*' -not -path "$root/tests/*" -not -path "$run/*" | head -1)" ]; then
   dotnet build "$root/RENVATEC.slnx" -v q -nologo >&2
 fi
 
@@ -44,7 +44,7 @@ http {
   scgi_temp_path $run/tmp;
   server {
     listen 127.0.0.1:$port;
-    location /$fileSite/ { alias $vault/; }
+    location /$fileSite/ { alias $vault/; default_type application/octet-stream; }
     location / {
       root $site;
       include /etc/nginx/fastcgi_params;

@@ -46,6 +46,7 @@ namespace RENVATEC.Data.Models
         public string RENVATECMachineType { get; set; }
         public double RENVATECMachineStandardTime { get; set; }
         public string RENVATECMachinePictureFile { get; set; }
+        public string RENVATECMachineDownloadPath { get; set; }
         public string RENVATECFilePictureURL { get; set; }
         public string RENVATECFilePictureSmallURL { get; set; }
         public bool HasPulseData { get; set; }
@@ -67,12 +68,21 @@ namespace RENVATEC.Data.Models
         public string Note { get; set; }
         public string RENVATECProgramPictureFile { get; set; }
         public string RENVATECFilePictureURL { get; set; }
+        /// <summary>The program's files in the vault, every version, current or older.</summary>
+        public IList<RENVATECFile> RENVATECFiles { get; set; }
     }
 
+    /// <summary>A file: uploaded (UploadPath, Filename), a version in the vault, or delivered to a machine.</summary>
     public class RENVATECFile
     {
         public string UID { get; set; }
         public string Name { get; set; }
+        public string UploadPath { get; set; }
+        public string Filename { get; set; }
+        public int RENVATECFileVersion { get; set; }
+        public bool IsCurrent { get; set; }
+        public string RENVATECFileURL { get; set; }
+        public string RENVATECFilePath { get; set; }
     }
 
     public class RENVATECRole

@@ -7,56 +7,6 @@ namespace RENVATEC.Service
 {
     public partial class RENVATECDataService
     {
-        public IList<RENVATECProgram> GetFactoryPrograms(string factoryUID, bool isCacheData)
-        {
-            throw new NotImplementedException();
-        }
-
-        public RENVATECProgram GetProgramData(string programUidOrName, string programVersion)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void SetProgramData(string programUID, List<RENVATECFile> programFiles, List<RENVATECFile> restoreFiles, List<RENVATECFactory> factories)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void SetProgramsMachinesRel(List<RENVATECProgram> programs, List<RENVATECMachine> machines)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void SetProgramMachineRel(string programUID, string machineUID, bool isAddRelationship)
-        {
-            throw new NotImplementedException();
-        }
-
-        public object GetProgramScheduler()
-        {
-            throw new NotImplementedException();
-        }
-
-        public IList<string> DownloadProgram(string programUID, string machineUID)
-        {
-            throw new NotImplementedException();
-        }
-
-        public IList<string> DownloadProgramFiles(string programUID)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void RunProgramDownloadTask(bool isAllPrograms, string programUID)
-        {
-            throw new NotImplementedException();
-        }
-
-        public IList<RENVATECFile> GetProgramTerminatedFiles(string programUID)
-        {
-            throw new NotImplementedException();
-        }
-
         public IList<RENVATECReportData> CreateMachineUsingDetailChartData(string machineUID, DateTime startDate, DateTime endDate)
         {
             throw new NotImplementedException();

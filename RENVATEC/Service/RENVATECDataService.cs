@@ -35,6 +35,8 @@ namespace RENVATEC.Service
         private const string MachineProgramRel = "RENVATECMachineProgram";
         private const string UserRoleRel = "RENVATECUserRole";
         private const string UserFactoryRel = "RENVATECUserFactory";
+        private const string FactoryProgramRel = "RENVATECFactoryProgram";
+        private const string ProgramFileRel = "RENVATECProgramFile";
 
         private readonly RENVATECLogger logger = new RENVATECLogger();
         private SPFSession session;
@@ -258,6 +260,7 @@ namespace RENVATEC.Service
                     o.SetPropertyValue("IMMSMachine", "Type", machine.RENVATECMachineType);
                     o.SetPropertyValue("IMMSMachine", "StandardTime", machine.RENVATECMachineStandardTime.ToString(CultureInfo.InvariantCulture));
                     o.SetPropertyValue("IMMSMachine", "PictureFile", machine.RENVATECMachinePictureFile);
+                    o.SetPropertyValue("IMMSMachine", "DownloadPath", machine.RENVATECMachineDownloadPath);
                 }, o =>
                 {
                     SetRelatedFrom(o, FactoryMachineRel, machine.RENVATECFactoryUID);
@@ -282,10 +285,11 @@ namespace RENVATEC.Service
 
         /// <summary>
         /// Adds, modifies or deletes an object of the class; a name that another object of the class
-        /// has is refused with nameExists. setProperties and relate run before and after the commit.
+        /// has (with the same sameKey, when given) is refused with nameExists. setProperties and
+        /// relate run before and after the commit.
         /// </summary>
         private string Save(string classDef, string uid, string name, string entityState, string nameExists,
-            Action<IObject> setProperties, Action<IObject> relate, Action<IObject> deleteParts)
+            Action<IObject> setProperties, Action<IObject> relate, Action<IObject> deleteParts, Func<IObject, bool> sameKey = null)
         {
             IObject obj = entityState == "Added" ? session.CreateObject(classDef, name) : session.GetObjectByUID(uid);
             if (obj == null)
@@ -302,7 +306,8 @@ namespace RENVATEC.Service
                 Record("Deleted " + classDef + " " + obj.Name);
                 return obj.UID;
             }
-            if (session.QueryObjects(classDef).Any(o => o.UID != obj.UID && string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase)))
+            if (session.QueryObjects(classDef).Any(o => o.UID != obj.UID && string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase)
+                && (sameKey == null || sameKey(o))))
             {
                 throw new InvalidOperationException(nameExists);
             }
@@ -441,6 +446,7 @@ namespace RENVATEC.Service
                 RENVATECMachineType = Property(machine, "IMMSMachine", "Type"),
                 RENVATECMachineStandardTime = string.IsNullOrEmpty(standardTime) ? 0 : double.Parse(standardTime, CultureInfo.InvariantCulture),
                 RENVATECMachinePictureFile = Property(machine, "IMMSMachine", "PictureFile"),
+                RENVATECMachineDownloadPath = Property(machine, "IMMSMachine", "DownloadPath"),
                 RENVATECMachineProgramRels = withPrograms
                     ? Related(machine, MachineProgramRel).Select(p => new RENVATECMachineProgramRel { RENVATECProgram = ToProgram(p) }).ToList()
                     : null
