@@ -25,6 +25,10 @@ namespace RENVATEC.Data.Models
         public string Note { get; set; }
         public string RENVATECFactoryProductionCurrency { get; set; }
         public IList<RENVATECMachine> RENVATECMachines { get; set; }
+        /// <summary>The dashboard's figures over its period: hours of runs, reports in and out of tolerance.</summary>
+        public double RunHours { get; set; }
+        public int ReportsInTolerance { get; set; }
+        public int ReportsOutOfTolerance { get; set; }
     }
 
     public class RENVATECSubFactory
@@ -125,13 +129,21 @@ namespace RENVATEC.Data.Models
     /// <summary>A measurement report of a machine.</summary>
     public class RENVATECReport
     {
+        public string UID { get; set; }
+        public RENVATECMachine RENVATECMachine { get; set; }
+        public DateTime RENVATECReportDate { get; set; }
         public string RENVATECReportReportFile { get; set; }
         public bool IsAllDimensionsInTolerance { get; set; }
         public string Note { get; set; }
     }
 
+    /// <summary>Something that needs attention: an out-of-tolerance report, a machine error or a machine near its expiry date.</summary>
     public class RENVATECInfoNotify
     {
+        public string Type { get; set; }
+        public string Name { get; set; }
+        public string Content { get; set; }
+        public DateTime Date { get; set; }
     }
 
     public class RENVATECMachineTemperature

@@ -244,10 +244,15 @@ namespace RENVATEC.Service
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, parameters.VaultPath);
         }
 
-        /// <summary>The file's URL on the file server: http://FileServerName/FileSiteName/VaultFile.</summary>
         private string FileUrl(IObject file)
         {
-            return "http://" + RENVATECApplication.CombineUrl(new[] { parameters.FileServerName, parameters.FileSiteName, Property(file, "IMMSFile", "VaultFile") });
+            return VaultUrl(Property(file, "IMMSFile", "VaultFile"));
+        }
+
+        /// <summary>The URL of a file of the vault on the file server: http://FileServerName/FileSiteName/vaultFile.</summary>
+        private string VaultUrl(string vaultFile)
+        {
+            return "http://" + RENVATECApplication.CombineUrl(new[] { parameters.FileServerName, parameters.FileSiteName, vaultFile });
         }
 
         private static bool IsPicture(string fileName)
