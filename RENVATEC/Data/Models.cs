@@ -158,19 +158,62 @@ namespace RENVATEC.Data.Models
     public enum WorkflowStatus
     {
         Active,
-        Paused
+        Paused,
+        Completed,
+        Rejected
     }
 
+    /// <summary>What a user does with a workflow step.</summary>
+    public enum WorkflowStepActionType
+    {
+        Acknowledge,
+        Approve,
+        Claim,
+        Complete,
+        Reject
+    }
+
+    /// <summary>A workflow template, or a running workflow started from one on a machine or program (ObjectUID).</summary>
     public class RENVATECWorkflow
     {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool IsTemplate { get; set; }
+        /// <summary>The class of the objects a template can be attached to (RENVATECMachine or RENVATECProgram).</summary>
+        public string ObjectClass { get; set; }
+        public WorkflowStatus Status { get; set; }
+        public string TemplateUID { get; set; }
+        public string ObjectUID { get; set; }
     }
 
+    /// <summary>A step of a workflow, assigned to users or roles; Status Pending, Active or Done.</summary>
     public class RENVATECWorkflowStep
     {
+        public string UID { get; set; }
+        public string Name { get; set; }
+        public string WorkflowUID { get; set; }
+        public string ObjectUID { get; set; }
+        public int StepNumber { get; set; }
+        public List<string> AssigneeUIDs { get; set; }
+        public string AssigneeNames { get; set; }
+        /// <summary>The actions the step allows, names of WorkflowStepActionType separated by ';'.</summary>
+        public string Actions { get; set; }
+        public string Status { get; set; }
+        /// <summary>The message the previous step handed on.</summary>
+        public string Message { get; set; }
+        public string TargetDate { get; set; }
+        public bool IsCommentRequired { get; set; }
+        public bool IsOverdue { get; set; }
+        public bool IsPaused { get; set; }
+        public string ActionTaken { get; set; }
+        public string ActedBy { get; set; }
     }
 
     public class RENVATECWorkflowStepAction
     {
+        public WorkflowStepActionType ActionType { get; set; }
+        public string Name { get; set; }
     }
 
     #region Products
