@@ -3,7 +3,7 @@
 # folder (its data files only the first time), points the copy's settings at this machine, starts
 # fastcgi-mono-server4 behind nginx (which also serves the vault as the file server) and the
 # stand-ins, prints the URL and runs until stopped.
-#   PORT     the site's port (default 8080); the stand-ins take the ports after it
+#   PORT     the site's port (default 8080); the stand-ins take the five ports after it
 #   RUN_DIR  the run folder (default ./run)
 set -euo pipefail
 root=$(cd "$(dirname "$0")" && pwd)
@@ -62,6 +62,11 @@ trap 'exit 0' INT TERM
 (cd "$site" && exec fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$((port + 4)) >"$run/fastcgi.log" 2>&1) &
 pids+=($!)
 nginx -p "$run" -c "$run/nginx.conf" &
+pids+=($!)
+endpoint() { python3 "$root/stubs/configure.py" "$site/Web.config" --endpoint "$1"; }
+mono "$root/stubs/QdasWebService/bin/Debug/QdasWebService.exe" "$(endpoint IQdas_Web_ServicePort)" "$site/Uploads/QDAS" >"$run/qdas.log" 2>&1 &
+pids+=($!)
+mono "$root/stubs/LicenseServer/bin/Debug/LicenseServer.exe" "$(endpoint LicenseServer)" >"$run/license.log" 2>&1 &
 pids+=($!)
 
 until curl -sf -o /dev/null "http://localhost:$port/api/Breeze/GetRENVATECInitialData"; do sleep 0.5; done

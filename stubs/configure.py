@@ -2,8 +2,9 @@
 """Points a copy of the site's Web.config at this machine's ports (used by start.sh).
 
 configure.py WEB_CONFIG PORT   the file server on PORT, QDAS on PORT+1, the data server on
-                               PORT+2, the sensor broker on PORT+3
+                               PORT+2, the sensor broker on PORT+3, the licence server on PORT+5
 configure.py WEB_CONFIG --vault | --file-site   prints the vault folder or the file site name
+configure.py WEB_CONFIG --endpoint NAME          prints the address of that client endpoint
 """
 import os
 import re
@@ -21,6 +22,8 @@ if arg == "--vault":
     print(os.path.join(os.path.dirname(os.path.abspath(path)), setting("VaultPath")))
 elif arg == "--file-site":
     print(setting("FileSiteName"))
+elif arg == "--endpoint":
+    print(re.search(r'<endpoint name="%s" address="([^"]*)"' % sys.argv[3], text).group(1))
 else:
     port = int(arg)
     values = {
@@ -32,7 +35,7 @@ else:
     }
     for key, value in values.items():
         text = re.sub(r'(<add key="%s" value=")[^"]*"' % key, r'\g<1>%s"' % value, text)
-    offsets = {"IQdas_Web_ServicePort": 1, "basic": 2, "wsHttp": 2}
+    offsets = {"IQdas_Web_ServicePort": 1, "basic": 2, "wsHttp": 2, "BriveFenBroker": 3, "LicenseServer": 5}
     text = re.sub(r'(<endpoint name="([^"]*)" address="http://)[^/"]*',
-                  lambda m: m.group(1) + "localhost:%d" % (port + offsets.get(m.group(2), 3)), text)
+                  lambda m: m.group(1) + "localhost:%d" % (port + offsets[m.group(2)]), text)
     open(path, "w", encoding="utf-8").write(text)

@@ -34,6 +34,18 @@ namespace RENVATEC.Tests
             return this;
         }
 
+        /// <summary>An object with any interfaces: each value "Interface.Property=Value", or "Interface" for one without properties.</summary>
+        public TestStore Item(string classDef, string uid, string name, params string[] values)
+        {
+            root.Add(new XElement("Object", new XAttribute("UID", uid), new XAttribute("ClassDefUID", classDef), new XAttribute("Name", name),
+                new XAttribute("LastUpdated", "2026-01-01T00:00:00Z"),
+                values.GroupBy(v => v.Split('.')[0]).Select(face => new XElement("Interface", new XAttribute("Name", face.Key),
+                    face.Where(v => v.Contains("=")).Select(v => new XElement("Property",
+                        new XAttribute("Name", v.Substring(face.Key.Length + 1, v.IndexOf('=') - face.Key.Length - 1)),
+                        new XAttribute("Value", v.Substring(v.IndexOf('=') + 1))))))));
+            return this;
+        }
+
         public TestStore Rel(string relDef, string end1, string end2)
         {
             root.Add(new XElement("Rel", new XAttribute("UID", relDef + end1 + end2), new XAttribute("DefUID", relDef),

@@ -322,23 +322,34 @@ namespace RENVATEC.Data.Models
 
     #region QDAS
 
+    /// <summary>A part of the QDAS data: number (K1001, the SPF revision UID) and name (K1002).</summary>
     public class QDASPart
     {
         public int id { get; set; }
+        public string number { get; set; }
+        public string name { get; set; }
     }
 
+    /// <summary>A characteristic: name "dimension.feature" (K2002), limits, and status "0" failure, "1" warning, "2" good.</summary>
     public class QDASCharacteristic
     {
         public int charId { get; set; }
+        public string name { get; set; }
+        public double lower { get; set; }
+        public double upper { get; set; }
         public string status { get; set; }
     }
 
     public class QDASChartType
     {
+        public int id { get; set; }
+        public string name { get; set; }
     }
 
     public class QDASChartRequest
     {
+        public int charId { get; set; }
+        public int chartType { get; set; }
     }
 
     #endregion

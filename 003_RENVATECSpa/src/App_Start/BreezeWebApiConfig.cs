@@ -35,5 +35,37 @@ namespace RENVATEC.Spa.App_Start
     internal class SessionControllerHandler : HttpControllerHandler, IRequiresSessionState
     {
         public SessionControllerHandler(RouteData routeData) : base(routeData) { }
+
+        /// <summary>
+        /// An action that sends its own answer and ends the response keeps it: on this host the
+        /// request may go on after Response.End, and Web API's copy of its own status then fails.
+        /// </summary>
+        public override async System.Threading.Tasks.Task ProcessRequestAsync(System.Web.HttpContext context)
+        {
+            try
+            {
+                await base.ProcessRequestAsync(context);
+            }
+            catch (System.Web.HttpException)
+            {
+                if (!HeadersSent(context.Response))
+                {
+                    throw;
+                }
+            }
+        }
+
+        private static bool HeadersSent(System.Web.HttpResponse response)
+        {
+            try
+            {
+                response.StatusCode = response.StatusCode;
+                return false;
+            }
+            catch (System.Web.HttpException)
+            {
+                return true;
+            }
+        }
     }
 }

@@ -2367,7 +2367,7 @@ namespace RENVATEC.Spa.Controllers
                 var response = HttpContext.Current.Response;
                 response.ContentType = "application/octet-stream";
                 response.AddHeader("Content-Disposition", "attachment; filename=" + HttpUtility.UrlEncode("cadfile", System.Text.Encoding.UTF8));
-                response.BinaryWrite(fileBinary);
+                if (fileBinary != null) response.BinaryWrite(fileBinary);
                 response.Flush();
                 response.End();
                 logger.LogBreezeAPIExit(apiName);
