@@ -68,6 +68,10 @@ mono "$root/stubs/QdasWebService/bin/Debug/QdasWebService.exe" "$(endpoint IQdas
 pids+=($!)
 mono "$root/stubs/LicenseServer/bin/Debug/LicenseServer.exe" "$(endpoint LicenseServer)" >"$run/license.log" 2>&1 &
 pids+=($!)
+mono "$root/stubs/DataServer/bin/Debug/DataServer.exe" "$(endpoint basic)" "$run/dataserver" >"$run/dataserver.log" 2>&1 &
+pids+=($!)
+mono "$root/stubs/BriveFenBroker/bin/Debug/BriveFenBroker.exe" "$(endpoint BriveFenBroker)" "$run/broker" >"$run/broker.log" 2>&1 &
+pids+=($!)
 
 until curl -sf -o /dev/null "http://localhost:$port/api/Breeze/GetRENVATECInitialData"; do sleep 0.5; done
 echo "RENVATEC back end: http://localhost:$port/"

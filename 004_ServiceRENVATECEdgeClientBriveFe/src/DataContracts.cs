@@ -20,7 +20,7 @@ namespace Service.RENVATECEdgeClient.BriveFenBrokerService {
         public System.Guid SensorGuid { get; set; }
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public string State { get; set; }
+        public int State { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

@@ -150,9 +150,11 @@ namespace RENVATEC.Data.Models
     {
     }
 
+    /// <summary>A status message of the edge-client service.</summary>
     public class RENVATECStatus
     {
         public DateTime Time { get; set; }
+        public string Message { get; set; }
     }
 
     public enum WorkflowStatus
@@ -356,8 +358,26 @@ namespace RENVATEC.Data.Models
 
     #region Pulse
 
+    /// <summary>Which VOD frames: a machine's between two times.</summary>
     public class UXVODCriteria
     {
+        public string MachineUID { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+
+        public override string ToString()
+        {
+            return MachineUID + " " + StartDate.ToString("o") + " - " + EndDate.ToString("o");
+        }
+    }
+
+    /// <summary>A VOD frame of a machine, and the theoretical binary it is compared with.</summary>
+    public class VODFrameMetaData
+    {
+        public long Id { get; set; }
+        public string MachineUID { get; set; }
+        public DateTime TimeStamp { get; set; }
+        public long TheoreticalId { get; set; }
     }
 
     public class PulseFactory
@@ -385,60 +405,101 @@ namespace RENVATEC.Data.Models
         public PulseTypeStates PulseTypeStates { get; set; }
     }
 
+    /// <summary>Sensor states: 0 alarm, 1 warning, 2 normal, 3 offline (the most urgent first).</summary>
     public class PulseTypeStates
     {
+        public PulseTypeStates()
+        {
+            MachinePulseState = PulseSensor.Offline;
+            TypeStates = new Dictionary<string, int>();
+        }
+
+        /// <summary>The most urgent state of the machine's sensors.</summary>
         public int MachinePulseState { get; set; }
+        /// <summary>The most urgent state per sensor type.</summary>
+        public Dictionary<string, int> TypeStates { get; set; }
     }
 
+    /// <summary>A sensor hub (UID a GUID) with its sensors; LastUpdate is when the data server last heard of it.</summary>
     public class PulseHub
     {
         public string UID { get; set; }
         public string Name { get; set; }
         public bool IsAssigned { get; set; }
+        public DateTime LastUpdate { get; set; }
         public List<PulseSensor> PulseSensors { get; set; }
     }
 
     public class PulseSensor
     {
+        public const int Offline = 3;
+
         public string UID { get; set; }
+        public string Name { get; set; }
+        public string SensorType { get; set; }
         public bool IsSelected { get; set; }
+        /// <summary>The broker's current state (0 alarm, 1 warning, 2 normal, 3 offline).</summary>
+        public int State { get; set; }
     }
 
+    /// <summary>A reading of a sensor.</summary>
     public class PulseChartData
     {
+        public DateTime TimeStamp { get; set; }
+        public double Value { get; set; }
     }
 
     public class PulseConfig
     {
+        public string PulseProcessingIntervalInSeconds { get; set; }
+        public string RENVATECWebProcessingIntervalInSeconds { get; set; }
+        public string DataServerProcessingIntervalInSeconds { get; set; }
+        public string DataServerName { get; set; }
+        public string DataServerSiteName { get; set; }
     }
 
     public class PulseDashboardConfig
     {
+        public bool Enabled { get; set; }
+        public int IntervalInSeconds { get; set; }
     }
 
+    /// <summary>An event of a hub.</summary>
     public class PulseEvent
     {
+        public string HubUID { get; set; }
+        public int EventTypeId { get; set; }
+        public DateTime TimeStamp { get; set; }
+        public double Value { get; set; }
+        public string Message { get; set; }
     }
 
-    public class PulseEventReport
+    /// <summary>An event of a hub, with the machine the report asked for it by.</summary>
+    public class PulseEventReport : PulseEvent
     {
+        public string MachineUID { get; set; }
+        public string MachineName { get; set; }
     }
 
+    /// <summary>A hub of a machine, as an event report asks for it.</summary>
     public class PulseReportingMachineHub
     {
+        public string MachineUID { get; set; }
+        public string MachineName { get; set; }
+        public string HubUID { get; set; }
     }
 
     /// <summary>The event type ids of each kind of event a report can filter on.</summary>
     public class PulseEventTypeIds
     {
-        public List<int> TemperatureEventIdList { get; set; }
-        public List<int> HumidityEventIdList { get; set; }
-        public List<int> CrashEventIdList { get; set; }
-        public List<int> VibrationEventIdList { get; set; }
-        public List<int> PressureEventIdList { get; set; }
-        public List<int> LightEventIdList { get; set; }
-        public List<int> PCDMISEventIdList { get; set; }
-        public List<int> PCDMISControllerEventList { get; set; }
+        public List<int> TemperatureEventIdList { get { return new List<int> { 1, 2 }; } }
+        public List<int> HumidityEventIdList { get { return new List<int> { 3, 4 }; } }
+        public List<int> CrashEventIdList { get { return new List<int> { 5 }; } }
+        public List<int> VibrationEventIdList { get { return new List<int> { 6, 7 }; } }
+        public List<int> PressureEventIdList { get { return new List<int> { 8, 9 }; } }
+        public List<int> LightEventIdList { get { return new List<int> { 10, 11 }; } }
+        public List<int> PCDMISEventIdList { get { return new List<int> { 20, 21 }; } }
+        public List<int> PCDMISControllerEventList { get { return new List<int> { 30 }; } }
     }
 
     #endregion

@@ -30,7 +30,7 @@ namespace RENVATEC.Service.Interfaces
         void connect();
         void close();
         bool VODFramesExist(UXVODCriteria criteria);
-        object getVODFrameMetaData(UXVODCriteria criteria);
+        IList<VODFrameMetaData> getVODFrameMetaData(UXVODCriteria criteria);
         byte[] getVODFrame(long id);
         byte[] getTheoreticalBinary(long id);
         IList<PulseMachine> GetMachineHubs(IList<RENVATECMachine> machines);

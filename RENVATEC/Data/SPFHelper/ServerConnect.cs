@@ -27,6 +27,8 @@ namespace RENVATEC.Data.SPFHelper
         private const string ContentRel = "RENVATECDocumentContent";
         private const string ColorMapRel = "RENVATECPartRevisionColorMap";
         private const string ColorMapDateFormat = "yyyy/MM/dd-HH:mm:ss:fff";
+        private const string MachineHubRel = "RENVATECMachinePulseHub";
+        private const string HubSensorRel = "RENVATECPulseHubSensor";
 
         public ServerConnect(SPFSession spfSession)
         {
@@ -130,19 +132,75 @@ namespace RENVATEC.Data.SPFHelper
             SPFSession.CreateRelationship(ColorMapRel, SPFSession.GetObjectByUID(colorMapCriteria.revisionId), colorMap);
         }
 
+        /// <summary>The factory's machines, each with its hubs (RENVATECMachinePulseHub).</summary>
         public IList<PulseMachine> GetHubSensorsForFactory(string factoryUID)
         {
-            throw new NotImplementedException();
+            return SPFSession.GetObjectByUID(factoryUID).GetEnd1Relationships().GetRels("RENVATECFactoryMachine").GetEnd2s()
+                .Select(m => new PulseMachine { UID = m.UID, Name = m.Name, PulseHubs = Hubs(m) }).ToList();
         }
 
+        /// <summary>The machine's hubs become these; a hub the store lacks is added with its sensors.</summary>
         public void SetMachineHubData(string machineUID, IList<PulseHub> hubs)
         {
-            throw new NotImplementedException();
+            IObject machine = SPFSession.GetObjectByUID(machineUID);
+            foreach (var rel in machine.GetEnd1Relationships().GetRels(MachineHubRel))
+            {
+                SPFSession.DeleteRelationship(rel);
+            }
+            foreach (PulseHub hub in hubs)
+            {
+                IObject hubObject = SPFSession.QueryObjects("RENVATECPulseHub").FirstOrDefault(h => Property(h, "IMMSPulseHub", "HubUID") == hub.UID);
+                if (hubObject == null)
+                {
+                    hubObject = SPFSession.CreateObject("RENVATECPulseHub", hub.Name);
+                    hubObject.SetPropertyValue("IMMSPulseHub", "HubUID", hub.UID);
+                    SPFSession.Commit(hubObject);
+                    foreach (PulseSensor sensor in hub.PulseSensors ?? new List<PulseSensor>())
+                    {
+                        IObject sensorObject = SPFSession.CreateObject("RENVATECPulseSensor", sensor.Name);
+                        sensorObject.SetPropertyValue("IMMSPulseSensor", "SensorUID", sensor.UID);
+                        sensorObject.SetPropertyValue("IMMSPulseSensor", "SensorType", sensor.SensorType);
+                        sensorObject.SetPropertyValue("IMMSPulseSensor", "IsSelected", sensor.IsSelected.ToString());
+                        SPFSession.Commit(sensorObject);
+                        SPFSession.CreateRelationship(HubSensorRel, hubObject, sensorObject);
+                    }
+                }
+                SPFSession.CreateRelationship(MachineHubRel, machine, hubObject);
+            }
         }
 
+        /// <summary>The hubs some machine has.</summary>
         public IList<PulseHub> GetAllAssignedHubs()
         {
-            throw new NotImplementedException();
+            return SPFSession.GetRelationships(null, null).Where(r => r.DefUID == MachineHubRel).Select(r => r.End2UID).Distinct()
+                .Select(uid => ToHub(SPFSession.GetObjectByUID(uid))).ToList();
+        }
+
+        private static IList<PulseHub> Hubs(IObject machine)
+        {
+            return machine.GetEnd1Relationships().GetRels(MachineHubRel).GetEnd2s().Select(ToHub).ToList();
+        }
+
+        /// <summary>A RENVATECPulseHub object (IMMSPulseHub.HubUID) with its RENVATECPulseSensor objects (IMMSPulseSensor: SensorUID, SensorType, IsSelected).</summary>
+        private static PulseHub ToHub(IObject hub)
+        {
+            return new PulseHub
+            {
+                UID = Property(hub, "IMMSPulseHub", "HubUID"),
+                Name = hub.Name,
+                PulseSensors = hub.GetEnd1Relationships().GetRels(HubSensorRel).GetEnd2s().Select(s => new PulseSensor
+                {
+                    UID = Property(s, "IMMSPulseSensor", "SensorUID"),
+                    Name = s.Name,
+                    SensorType = Property(s, "IMMSPulseSensor", "SensorType"),
+                    IsSelected = string.Equals(Property(s, "IMMSPulseSensor", "IsSelected"), "True", StringComparison.OrdinalIgnoreCase)
+                }).ToList()
+            };
+        }
+
+        private static string Property(IObject obj, string interfaceName, string propertyName)
+        {
+            return obj.Interfaces[interfaceName].Properties[propertyName].ToDisplayString();
         }
 
         private void Answer(XElement answer)
