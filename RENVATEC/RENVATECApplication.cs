@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using RENVATECStrings.Properties;
 
 namespace RENVATEC
 {
@@ -12,9 +15,43 @@ namespace RENVATEC
     {
         private static readonly RENVATECApplication current = new RENVATECApplication();
 
+        private List<AppLanguage> availableLanguages;
+
         public static RENVATECApplication Current
         {
             get { return current; }
+        }
+
+        /// <summary>The languages the Resources have: English, and each culture with a satellite assembly beside them.</summary>
+        public IList<AppLanguage> AvailableLanguages
+        {
+            get
+            {
+                if (availableLanguages == null)
+                {
+                    string folder = Path.GetDirectoryName(typeof(Resources).Assembly.Location);
+                    availableLanguages = new[] { "en" }.Concat(Directory.GetDirectories(folder).Select(Path.GetFileName)
+                        .Where(c => File.Exists(Path.Combine(folder, c, "RENVATECStrings.resources.dll"))))
+                        .Select(c => new AppLanguage(c)).ToList();
+                }
+                return availableLanguages;
+            }
+        }
+
+        /// <summary>The language stored in the registry value CurrentLanguage, English when it holds none of the available ones.</summary>
+        public AppLanguage CurrentLanguage
+        {
+            get
+            {
+                string key = RegAction.GetRegValue(null, "CurrentLanguage");
+                return AvailableLanguages.FirstOrDefault(l => l.Key == key) ?? AvailableLanguages[0];
+            }
+        }
+
+        /// <summary>The Resources string of that key in the current language.</summary>
+        public string GetAppResource(string key)
+        {
+            return Resources.ResourceManager.GetString(key, new CultureInfo(CurrentLanguage.Key));
         }
 
         /// <summary>Sets the UI culture that RENVATECStrings.Properties.Resources reads; no name keeps the current one.</summary>

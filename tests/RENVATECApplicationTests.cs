@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace RENVATEC.Tests
@@ -19,6 +20,28 @@ namespace RENVATEC.Tests
         public void UrlPartsAreJoinedBySingleSlashes()
         {
             Assert.Equal("http://localhost:8081/QDAS/main.html", RENVATECApplication.CombineUrl(new[] { "http://localhost:8081/", "/QDAS/", "main.html" }));
+        }
+    }
+}
+
+namespace RENVATEC.Tests
+{
+    /// <summary>The languages of the server-settings tool, the current one kept in the registry.</summary>
+    public class LanguageTests
+    {
+        [Fact]
+        public void CurrentLanguageIsTheRegistrysWhenAvailableElseEnglish()
+        {
+            RENVATECApplication application = RENVATECApplication.Current;
+            Assert.Equal(new[] { "en" }, application.AvailableLanguages.Select(l => l.Key));
+
+            RegAction.SetRegValue(null, "CurrentLanguage", "xx");
+            Assert.Same(application.AvailableLanguages[0], application.CurrentLanguage);
+            Assert.Equal("xx", RegAction.GetRegValue(null, "CurrentLanguage"));
+
+            RegAction.SetRegValue(null, "CurrentLanguage", "en");
+            Assert.Same(application.AvailableLanguages[0], application.CurrentLanguage);
+            Assert.Equal("OK", application.GetAppResource("Common_OK"));
         }
     }
 }
