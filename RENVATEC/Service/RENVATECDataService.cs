@@ -198,10 +198,14 @@ namespace RENVATEC.Service
             Record("Set the roles of " + user.Name);
         }
 
-        /// <summary>The account can't sign in afterwards.</summary>
+        /// <summary>The account can't sign in afterwards; recorded when someone is signed in.</summary>
         public void LockUser(string userName, string serverName, string siteName)
         {
             new SPFSession(serverName, siteName).LockUser(userName);
+            if (session != null)
+            {
+                Record("Locked user " + userName);
+            }
         }
 
         /// <summary>The properties of the store's options object by name; none before sign-in.</summary>
