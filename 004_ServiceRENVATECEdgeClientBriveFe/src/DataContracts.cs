@@ -7,9 +7,6 @@ namespace Service.RENVATECEdgeClient.BriveFenBrokerService {
 
         [System.Runtime.Serialization.DataMemberAttribute()]
         public System.Guid SensorGuid { get; set; }
-
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public string Settings { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
@@ -26,15 +23,6 @@ namespace Service.RENVATECEdgeClient.BriveFenBrokerService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="RENVATECPulseEvent", Namespace="http://schemas.datacontract.org/2004/07/BriveFenBroker")]
     public partial class RENVATECPulseEvent : object {
-
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public string HubID { get; set; }
-
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public string EventType { get; set; }
-
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public System.DateTime TimeStamp { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
@@ -48,8 +36,5 @@ namespace Service.RENVATECEdgeClient.BriveFenBrokerService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="UnknownDSFault", Namespace="http://schemas.datacontract.org/2004/07/BriveFenBrokerFaults")]
     public partial class UnknownDSFault : object {
-
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public string Message { get; set; }
     }
 }
