@@ -73,6 +73,10 @@ pids+=($!)
 mono "$root/stubs/BriveFenBroker/bin/Debug/BriveFenBroker.exe" "$(endpoint BriveFenBroker)" "$run/broker" >"$run/broker.log" 2>&1 &
 pids+=($!)
 
-until curl -sf -o /dev/null "http://localhost:$port/api/Breeze/GetRENVATECInitialData"; do sleep 0.5; done
+for try in $(seq 240); do
+  curl -sf -o /dev/null "http://localhost:$port/api/Breeze/GetRENVATECInitialData" && break
+  [ "$try" -lt 240 ] || { echo "the site did not answer; see $run/fastcgi.log" >&2; exit 1; }
+  sleep 0.5
+done
 echo "RENVATEC back end: http://localhost:$port/"
 wait
