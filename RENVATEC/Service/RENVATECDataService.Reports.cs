@@ -251,9 +251,10 @@ namespace RENVATEC.Service
         {
             DateTime start = ParseDate(startDate), end = ParseDate(endDate);
             double work = WorkHours(start, end, workTime);
+            List<Run> allRuns = Runs(start, end, null).ToList();
             return machines.Select(m => session.GetObjectByUID(m.UID)).Where(m => m != null).Select(m =>
             {
-                List<Run> runs = Runs(start, end, m.UID).ToList();
+                List<Run> runs = allRuns.Where(r => r.MachineUID == m.UID).ToList();
                 return new RENVATECReportData { Name = m.Name, Data = data(runs, work), Data2 = data2 == null ? 0 : data2(runs, work) };
             }).ToList();
         }

@@ -65,6 +65,13 @@ namespace SPF.Client.Administration
             return Objects(Read()).FirstOrDefault(o => o.UID == uid);
         }
 
+        /// <summary>The objects of those UIDs, in their order, from one read of the store; UIDs it lacks are left out.</summary>
+        public IEnumerable<IObject> GetObjectsByUID(IList<string> uids)
+        {
+            Dictionary<string, IObject> objects = Objects(Read()).Where(o => uids.Contains(o.UID)).ToDictionary(o => o.UID);
+            return uids.Where(objects.ContainsKey).Select(uid => objects[uid]).ToList();
+        }
+
         public ObjectCollection QueryObjects(string classDefUID)
         {
             return new ObjectCollection(Objects(Read()).Where(o => o.ClassDefinitionUID == classDefUID));

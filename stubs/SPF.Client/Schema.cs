@@ -296,6 +296,11 @@ namespace SPF.Client.Schema.Model
             get { return (string)element.Attribute("End2"); }
         }
 
+        internal SPFSession Session
+        {
+            get { return session; }
+        }
+
         public IObject End1
         {
             get { return session.GetObjectByUID(End1UID); }
@@ -374,12 +379,18 @@ namespace SPF.Client.Schema.Collection
 
         public ObjectCollection GetEnd1s()
         {
-            return new ObjectCollection(this.Select(r => r.End1).Where(o => o != null));
+            return Ends(this.Select(r => r.End1UID));
         }
 
         public ObjectCollection GetEnd2s()
         {
-            return new ObjectCollection(this.Select(r => r.End2).Where(o => o != null));
+            return Ends(this.Select(r => r.End2UID));
+        }
+
+        /// <summary>The objects of those UIDs that the store holds, read at once.</summary>
+        private ObjectCollection Ends(IEnumerable<string> uids)
+        {
+            return new ObjectCollection(Count == 0 ? Enumerable.Empty<IObject>() : this[0].Session.GetObjectsByUID(uids.ToList()));
         }
     }
 
