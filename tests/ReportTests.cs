@@ -104,9 +104,14 @@ namespace RENVATEC.Tests
             string vaultFile = site.SitePath("App_Data/Vault/reports/housing-1.pdf");
             Directory.CreateDirectory(Path.GetDirectoryName(vaultFile));
             File.WriteAllText(vaultFile, "%PDF report");
-            HttpResponseMessage file = client.GetAsync("/api/Breeze/GetReportFileURL?reportUID=p1").Result;
-            Assert.Equal("%PDF report", file.Content.ReadAsStringAsync().Result);
-            Assert.Contains("housing-1.pdf", file.Content.Headers.GetValues("Content-Disposition").Single());
+            for (int download = 0; download < 3; download++)
+            {
+                HttpResponseMessage file = client.GetAsync("/api/Breeze/GetReportFileURL?reportUID=p1").Result;
+                Assert.Equal("%PDF report", file.Content.ReadAsStringAsync().Result);
+                Assert.Contains("housing-1.pdf", file.Content.Headers.GetValues("Content-Disposition").Single());
+            }
+            string cadUrl = WebUtility.UrlEncode("http://localhost:" + site.Port + "/Vault/reports/housing-1.pdf");
+            Assert.Equal("%PDF report", client.GetAsync("/api/Breeze/GetCadFile?cadFileUrl=" + cadUrl).Result.Content.ReadAsStringAsync().Result);
         }
 
         [Fact]

@@ -52,7 +52,8 @@ namespace RENVATEC.Tests
 
             var resx = XDocument.Load(Path.Combine(site.Root, "001_RENVATECStringsProperties/src/Resources.resx")).Root.Elements("data")
                 .ToDictionary(d => (string)d.Attribute("name"), d => (string)d.Element("value"));
-            Assert.Equal(514, resx.Count);
+            var declared = Regex.Matches(File.ReadAllText(Path.Combine(site.Root, "001_RENVATECStringsProperties/src/Resources.cs")), "GetString\\(\"(\\w+)\"");
+            Assert.Equal(declared.Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n), resx.Keys.OrderBy(n => n));
             Assert.Equal(resx, ((JObject)english).Properties().ToDictionary(p => p.Name, p => (string)p.Value));
             Assert.Equal(english.ToString(), german.ToString());
         }

@@ -778,6 +778,7 @@ namespace RENVATEC.Spa.Controllers
                         response = request.GetResponse();
                         if (!response.ContentType.ToLower().StartsWith("text/"))
                             SaveBinaryFile(response, path + fileName);
+                        response.Close();
                     }
                 }
 
@@ -2011,6 +2012,7 @@ namespace RENVATEC.Spa.Controllers
                 {
                     memoryStream.Write(data, 0, chunkSize);
                 }
+                stream.Close();
                 var fileByte = memoryStream.ToArray();
                 memoryStream.Close();
                 var response = HttpContext.Current.Response;
