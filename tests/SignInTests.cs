@@ -108,6 +108,37 @@ namespace RENVATEC.Tests
         }
 
         [Fact]
+        public void RefusedCallsLeaveTheStoreAsItWas()
+        {
+            TestStore.WithAdmin().User("jane", "pw").Rel("RENVATECUserRole", "jane", "administrators")
+                .Object("RENVATECFactory", "f1", "North", "IMMSFactory").Object("RENVATECFactory", "f2", "South", "IMMSFactory").Rel("RENVATECUserFactory", "jane", "f1")
+                .Object("RENVATECMachine", "m1", "CMM-1", "IMMSMachine")
+                .Object("RENVATECProgram", "p1", "QC001", "IMMSProgram", "Version", "1")
+                .Object("RENVATECFile", "a1", "a.prg", "IMMSFile", "FileName", "a.prg", "Version", "1", "VaultFile", "p1/1/a.prg", "IsCurrent", "True", "IsPicture", "False")
+                .Rel("RENVATECProgramFile", "p1", "a1")
+                .Object("RENVATECWorkflow", "release", "Release", "IMMSWorkflow", "IsTemplate", "True", "ObjectClass", "RENVATECMachine")
+                .Object("RENVATECWorkflowStep", "s1", "Prepare", "IMMSWorkflowStep", "StepNumber", "1", "Assignees", "jane", "Actions", "Approve")
+                .Rel("RENVATECWorkflowStep", "release", "s1").WriteTo(site);
+            client.SignIn("admin", "admin");
+            string store = File.ReadAllText(site.SitePath("App_Data/SPF/localhost.RENVATEC.xml"));
+            string unknown = WebUtility.UrlEncode("[{\"UID\":\"unknown\"},{\"UID\":\"f2\"}]");
+
+            Assert.False((bool)client.GetJson("/api/Breeze/SaveUserFactoryRestrict?userUID=jane&facotoriesJson=" + unknown)["IsSuccess"]);
+            Assert.False((bool)client.GetJson("/api/Breeze/SaveUserRENVATECRole?userUid=jane&renvatecRoleJson=" + unknown)["IsSuccess"]);
+            Assert.Contains("Machine name exists", SaveRefused(Entity("RENVATECFactory", "Added", "-1", "Name", "West"), Entity("RENVATECMachine", "Added", "-2", "Name", "cmm-1")));
+            Assert.False((bool)client.GetJson("/api/Breeze/SetProgramData?programUID=p1&programsFilesJson="
+                + WebUtility.UrlEncode("[{\"UploadPath\":\"/nowhere\",\"Filename\":\"a.prg\"}]") + "&restoreFilesJson=[]&facotoriesJson=[]")["IsSuccess"]);
+            Assert.False((bool)client.GetJson("/api/Breeze/DeleteWorkflow?workflowUid=release&workflowObjectUid=unknown")["IsSuccess"]);
+            Assert.False((bool)client.GetJson("/api/Breeze/AttachWorkflowToObject?objUID=unknown&workflowTemplateUID=release")["IsSuccess"]);
+            Assert.Equal("\"false\"", client.Get("/api/Breeze/SetColorMapCriteria?colorMapType=deviation&revisionId=unknown"));
+            Assert.Equal(store, File.ReadAllText(site.SitePath("App_Data/SPF/localhost.RENVATEC.xml")));
+
+            var saved = Save(Entity("RENVATECUser", "Added", "-1", "SPFLoginName", "joe", "Password", "secret"));
+            Assert.Null((string)saved["Entities"][0]["Password"]);
+            Assert.Equal("joe", (string)site.NewClient().SignIn("joe", "secret")["SPFLoginName"]);
+        }
+
+        [Fact]
         public void FactoryRestrictionLimitsTheUsersFactories()
         {
             TestStore.WithAdmin().User("jane", "pw").Rel("RENVATECUserRole", "jane", "administrators")

@@ -26,7 +26,8 @@ namespace RENVATEC.Data
 
         /// <summary>
         /// Saves each entity of the bundle in order (entityAspect.entityTypeName and entityState Added,
-        /// Modified or Deleted); answers the saved entities and the keys given to added ones.
+        /// Modified or Deleted), all or none: every entity is checked before the first is written;
+        /// answers the saved entities and the keys given to added ones.
         /// </summary>
         public SaveResult SaveChanges(JObject saveBundle)
         {
@@ -34,14 +35,14 @@ namespace RENVATEC.Data
             var realKeys = new Dictionary<string, string>();
             foreach (JObject entity in saveBundle["entities"])
             {
+                dataService.SaveEntity(entity.ToObject(EntityType(entity)), (string)entity["entityAspect"]["entityState"], true);
+            }
+            foreach (JObject entity in saveBundle["entities"])
+            {
                 var aspect = (JObject)entity["entityAspect"];
                 string entityTypeName = (string)aspect["entityTypeName"];
                 string entityState = (string)aspect["entityState"];
-                Type type;
-                if (!EntityTypes.TryGetValue(entityTypeName.Split(':')[0], out type))
-                {
-                    throw new InvalidOperationException("Entities of type " + entityTypeName + " can't be saved.");
-                }
+                Type type = EntityType(entity);
 
                 // An entity that names one added earlier in the bundle gets that one's real key.
                 string tempKey = (string)entity["UID"];
@@ -52,6 +53,11 @@ namespace RENVATEC.Data
                 object saved = entity.ToObject(type);
                 string uid = dataService.SaveEntity(saved, entityState);
                 type.GetProperty("UID").SetValue(saved, uid);
+                var user = saved as RENVATECUser;
+                if (user != null)
+                {
+                    user.Password = null;
+                }
                 if (entityState == "Added")
                 {
                     realKeys[tempKey] = uid;
@@ -60,6 +66,17 @@ namespace RENVATEC.Data
                 result.Entities.Add(saved);
             }
             return result;
+        }
+
+        private static Type EntityType(JObject entity)
+        {
+            string entityTypeName = (string)entity["entityAspect"]["entityTypeName"];
+            Type type;
+            if (!EntityTypes.TryGetValue(entityTypeName.Split(':')[0], out type))
+            {
+                throw new InvalidOperationException("Entities of type " + entityTypeName + " can't be saved.");
+            }
+            return type;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace RENVATEC.Data.Interfaces
         RENVATECUser GetCurrentUser();
         IList<string> GetLoginUserPermissions();
         SPFSession GetSPFSession();
-        string SaveEntity(object entity, string entityState);
+        string SaveEntity(object entity, string entityState, bool checkOnly = false);
 
         IList<RENVATECFactory> GetFactories();
         void SetCurrentFactory(string factoryName);

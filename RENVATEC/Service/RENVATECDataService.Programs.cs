@@ -57,19 +57,17 @@ namespace RENVATEC.Service
         /// The uploaded files become the program's current files (an image its picture), each a new
         /// version in the vault, the earlier ones kept as older versions; the restore files become
         /// current again in place of the current ones of their name; the factories become the program's.
+        /// The store changes only once every upload is in the vault and every file and factory is found.
         /// </summary>
         public void SetProgramData(string programUID, List<RENVATECFile> programFiles, List<RENVATECFile> restoreFiles, List<RENVATECFactory> factories)
         {
             IObject program = session.GetObjectByUID(programUID);
             List<IObject> files = Related(program, ProgramFileRel).ToList();
+            List<IObject> restored = (restoreFiles ?? new List<RENVATECFile>()).Select(r => Find(r.UID)).ToList();
+            List<IObject> programFactories = factories == null ? null : factories.Select(f => Find(f.UID)).ToList();
             if (programFiles != null && programFiles.Count > 0)
             {
-                bool newFiles = programFiles.Any(f => !IsPicture(f.Filename));
-                bool newPicture = programFiles.Any(f => IsPicture(f.Filename));
-                foreach (IObject old in files.Where(f => IsTrue(f, "IMMSFile", "IsCurrent") && (IsTrue(f, "IMMSFile", "IsPicture") ? newPicture : newFiles)))
-                {
-                    SetCurrent(old, false);
-                }
+                var uploaded = new List<IObject>();
                 foreach (RENVATECFile upload in programFiles)
                 {
                     int version = files.Where(f => Property(f, "IMMSFile", "FileName") == upload.Filename)
@@ -84,13 +82,22 @@ namespace RENVATEC.Service
                     file.SetPropertyValue("IMMSFile", "VaultFile", vaultFile);
                     file.SetPropertyValue("IMMSFile", "IsPicture", IsPicture(upload.Filename).ToString());
                     file.SetPropertyValue("IMMSFile", "IsCurrent", "True");
+                    uploaded.Add(file);
+                }
+                bool newFiles = programFiles.Any(f => !IsPicture(f.Filename));
+                bool newPicture = programFiles.Any(f => IsPicture(f.Filename));
+                foreach (IObject old in files.Where(f => IsTrue(f, "IMMSFile", "IsCurrent") && (IsTrue(f, "IMMSFile", "IsPicture") ? newPicture : newFiles)))
+                {
+                    SetCurrent(old, false);
+                }
+                foreach (IObject file in uploaded)
+                {
                     session.Commit(file);
                     session.CreateRelationship(ProgramFileRel, program, file);
                 }
             }
-            foreach (RENVATECFile restore in restoreFiles ?? new List<RENVATECFile>())
+            foreach (IObject file in restored)
             {
-                IObject file = session.GetObjectByUID(restore.UID);
                 string name = Property(file, "IMMSFile", "FileName");
                 foreach (IObject current in files.Where(f => Property(f, "IMMSFile", "FileName") == name && IsTrue(f, "IMMSFile", "IsCurrent")))
                 {
@@ -104,9 +111,9 @@ namespace RENVATEC.Service
                 {
                     session.DeleteRelationship(rel);
                 }
-                foreach (RENVATECFactory factory in factories)
+                foreach (IObject factory in programFactories)
                 {
-                    session.CreateRelationship(FactoryProgramRel, session.GetObjectByUID(factory.UID), program);
+                    session.CreateRelationship(FactoryProgramRel, factory, program);
                 }
             }
             Record("Set the files of program " + program.Name);
@@ -205,9 +212,9 @@ namespace RENVATEC.Service
             };
         }
 
-        private string SaveProgram(RENVATECProgram program, string entityState)
+        private string SaveProgram(RENVATECProgram program, string entityState, bool checkOnly)
         {
-            return Save(ProgramClass, program.UID, program.Name, entityState, Resources.Dao_RoutineNameExist, o =>
+            return Save(ProgramClass, program.UID, program.Name, entityState, checkOnly, Resources.Dao_RoutineNameExist, o =>
             {
                 o.SetPropertyValue("IMMSProgram", "Version", program.VersionNumber);
                 o.SetPropertyValue("IMMSProgram", "Note", program.Note);

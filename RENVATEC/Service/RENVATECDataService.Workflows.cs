@@ -38,12 +38,13 @@ namespace RENVATEC.Service
         public void DeleteWorkflow(string workflowUid, string workflowObjectUid)
         {
             IObject workflow = session.GetObjectByUID(workflowUid);
+            IObject obj = Find(workflowObjectUid);
             foreach (IObject step in Steps(workflow).ToList())
             {
                 session.DeleteObject(step);
             }
             session.DeleteObject(workflow);
-            Record("Deleted workflow " + workflow.Name + " of " + session.GetObjectByUID(workflowObjectUid).Name);
+            Record("Deleted workflow " + workflow.Name + " of " + obj.Name);
         }
 
         public void PauseResumeWorkflow(string workflowUid, string workflowObjectUid, WorkflowStatus workflowStatus)
@@ -173,7 +174,7 @@ namespace RENVATEC.Service
         /// <summary>Starts a running workflow from the template on the object, its first step active.</summary>
         public void AttachWorkflowToObject(string objUID, string workflowTemplateUID)
         {
-            IObject obj = session.GetObjectByUID(objUID);
+            IObject obj = Find(objUID);
             IObject template = session.GetObjectByUID(workflowTemplateUID);
             IObject workflow = Copy(template, WorkflowClass);
             workflow.SetPropertyValue("IMMSWorkflow", "IsTemplate", "False");

@@ -227,8 +227,11 @@ namespace RENVATEC.Service
 
         #region Saving entities
 
-        /// <summary>Saves one entity of a save bundle (entityState Added, Modified or Deleted) and answers its UID.</summary>
-        public string SaveEntity(object entity, string entityState)
+        /// <summary>
+        /// Saves one entity of a save bundle (entityState Added, Modified or Deleted) and answers its UID;
+        /// with checkOnly it refuses the entity as a save would, writing nothing.
+        /// </summary>
+        public string SaveEntity(object entity, string entityState, bool checkOnly = false)
         {
             var factory = entity as RENVATECFactory;
             var subFactory = entity as RENVATECSubFactory;
@@ -236,7 +239,7 @@ namespace RENVATEC.Service
             var user = entity as RENVATECUser;
             if (factory != null)
             {
-                return Save(FactoryClass, factory.UID, factory.Name, entityState, Resources.Dao_FactoryNameExist, o =>
+                return Save(FactoryClass, factory.UID, factory.Name, entityState, checkOnly, Resources.Dao_FactoryNameExist, o =>
                 {
                     o.SetPropertyValue("IMMSFactory", "Note", factory.Note);
                     o.SetPropertyValue("IMMSFactory", "ProductionCurrency", factory.RENVATECFactoryProductionCurrency);
@@ -251,13 +254,13 @@ namespace RENVATEC.Service
             }
             if (subFactory != null)
             {
-                return Save(SubFactoryClass, subFactory.UID, subFactory.Name, entityState, Resources.Dao_NameExist,
+                return Save(SubFactoryClass, subFactory.UID, subFactory.Name, entityState, checkOnly, Resources.Dao_NameExist,
                     o => o.SetPropertyValue("IMMSSubFactory", "Note", subFactory.Note),
                     o => SetRelatedFrom(o, FactorySubFactoryRel, subFactory.RENVATECFactoryUID), null);
             }
             if (machine != null)
             {
-                return Save(MachineClass, machine.UID, machine.Name, entityState, Resources.Dao_MachineNameExist, o =>
+                return Save(MachineClass, machine.UID, machine.Name, entityState, checkOnly, Resources.Dao_MachineNameExist, o =>
                 {
                     o.SetPropertyValue("IMMSMachine", "Note", machine.Note);
                     o.SetPropertyValue("IMMSMachine", "Category", machine.RENVATECMachineCategory);
@@ -273,7 +276,7 @@ namespace RENVATEC.Service
             }
             if (user != null)
             {
-                return Save(UserClass, user.UID, user.SPFLoginName, entityState, Resources.Dao_UserNameExist, o =>
+                return Save(UserClass, user.UID, user.SPFLoginName, entityState, checkOnly, Resources.Dao_UserNameExist, o =>
                 {
                     o.SetPropertyValue("IMMSUser", "Email", user.Email);
                     o.SetPropertyValue("ISPFUser", "Locked", user.IsLocked.ToString());
@@ -284,21 +287,30 @@ namespace RENVATEC.Service
                     }
                 }, null, null);
             }
-            return SaveProgram((RENVATECProgram)entity, entityState);
+            return SaveProgram((RENVATECProgram)entity, entityState, checkOnly);
         }
 
         /// <summary>
         /// Adds, modifies or deletes an object of the class; a name that another object of the class
         /// has (with the same sameKey, when given) is refused with nameExists. setProperties and
-        /// relate run before and after the commit.
+        /// relate run before and after the commit; checkOnly stops before the first write.
         /// </summary>
-        private string Save(string classDef, string uid, string name, string entityState, string nameExists,
+        private string Save(string classDef, string uid, string name, string entityState, bool checkOnly, string nameExists,
             Action<IObject> setProperties, Action<IObject> relate, Action<IObject> deleteParts, Func<IObject, bool> sameKey = null)
         {
             IObject obj = entityState == "Added" ? session.CreateObject(classDef, name) : session.GetObjectByUID(uid);
             if (obj == null)
             {
                 throw new InvalidOperationException("No " + classDef + " " + uid);
+            }
+            if (entityState != "Deleted" && session.QueryObjects(classDef).Any(o => o.UID != obj.UID && string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase)
+                && (sameKey == null || sameKey(o))))
+            {
+                throw new InvalidOperationException(nameExists);
+            }
+            if (checkOnly)
+            {
+                return obj.UID;
             }
             if (entityState == "Deleted")
             {
@@ -309,11 +321,6 @@ namespace RENVATEC.Service
                 session.DeleteObject(obj);
                 Record("Deleted " + classDef + " " + obj.Name);
                 return obj.UID;
-            }
-            if (session.QueryObjects(classDef).Any(o => o.UID != obj.UID && string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase)
-                && (sameKey == null || sameKey(o))))
-            {
-                throw new InvalidOperationException(nameExists);
             }
             obj.Name = name;
             setProperties(obj);
@@ -345,17 +352,24 @@ namespace RENVATEC.Service
             return obj.GetEnd1Relationships().GetRels(relDef).GetEnd2s();
         }
 
-        /// <summary>Makes exactly these objects end 2 of the object's relationships of that definition.</summary>
+        /// <summary>Makes exactly these objects end 2 of the object's relationships of that definition; an unknown one changes nothing.</summary>
         private void SetRelated(IObject obj, string relDef, IEnumerable<string> uids)
         {
+            List<IObject> ends = uids.Distinct().Select(Find).ToList();
             foreach (var rel in obj.GetEnd1Relationships().GetRels(relDef))
             {
                 session.DeleteRelationship(rel);
             }
-            foreach (string uid in uids.Distinct())
+            foreach (IObject end in ends)
             {
-                session.CreateRelationship(relDef, obj, session.GetObjectByUID(uid));
+                session.CreateRelationship(relDef, obj, end);
             }
+        }
+
+        /// <summary>The object of that UID; one the store lacks is refused.</summary>
+        private IObject Find(string uid)
+        {
+            return session.GetObjectByUID(uid) ?? throw new InvalidOperationException("No object " + uid);
         }
 
         /// <summary>Makes the object end 2 of one relationship of that definition, from the object of that UID (none for null).</summary>

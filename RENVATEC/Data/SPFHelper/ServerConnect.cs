@@ -112,6 +112,7 @@ namespace RENVATEC.Data.SPFHelper
         /// <summary>Creates the colour map object and relates its part revision to it.</summary>
         public void SetColorMap(ColorMapCriteria colorMapCriteria)
         {
+            IObject revision = SPFSession.GetObjectByUID(colorMapCriteria.revisionId) ?? throw new InvalidOperationException("No revision " + colorMapCriteria.revisionId);
             IObject colorMap = SPFSession.CreateObject("RENVATECColorMap", colorMapCriteria.colorMapId);
             Action<string, object> set = (name, value) => colorMap.SetPropertyValue("IMMSColorMap", name, Convert.ToString(value, CultureInfo.InvariantCulture));
             set("RENVATECColorMapType", colorMapCriteria.colorMapType);
@@ -129,7 +130,7 @@ namespace RENVATEC.Data.SPFHelper
                 new XAttribute("oW", colorMapCriteria.orientationW), new XAttribute("oX", colorMapCriteria.orientationX),
                 new XAttribute("oY", colorMapCriteria.orientationY), new XAttribute("oZ", colorMapCriteria.orientationZ)).ToString(SaveOptions.DisableFormatting));
             SPFSession.Commit(colorMap);
-            SPFSession.CreateRelationship(ColorMapRel, SPFSession.GetObjectByUID(colorMapCriteria.revisionId), colorMap);
+            SPFSession.CreateRelationship(ColorMapRel, revision, colorMap);
         }
 
         /// <summary>The factory's machines, each with its hubs (RENVATECMachinePulseHub).</summary>
