@@ -29,6 +29,7 @@ namespace RENVATEC.Tests
                 .Object("RENVATECMachine", "m1", "CMM-1", "IMMSMachine", "ExpiryDate", Time(now.AddDays(60)))
                 .Object("RENVATECMachine", "m2", "CMM-2", "IMMSMachine", "ExpiryDate", Time(now.AddDays(5)))
                 .Rel("RENVATECFactoryMachine", "plant", "m1").Rel("RENVATECFactoryMachine", "plant", "m2")
+                .Object("RENVATECFactory", "south", "South", "IMMSFactory").Rel("RENVATECUserFactory", "jane", "south")
                 .Object("RENVATECOptions", "options", "Options", "IMMSOptions", "WarningDays", "10")
                 .Object("RENVATECExecuteRecord", "r0", "r0", "IMMSExecuteRecord", Run("m1", "2025-03-01T23:59:59Z", 3600, "Housing", "jane", "Completed"))
                 .Object("RENVATECExecuteRecord", "r1", "r1", "IMMSExecuteRecord", Run("m1", "2025-03-02T08:00:00Z", 3600, "Housing", "jane", "Completed"))
@@ -43,6 +44,8 @@ namespace RENVATEC.Tests
                 .Object("RENVATECReport", "p3", "p3", "IMMSReport", Report("m2", "2025-03-03T10:00:00Z", "reports/cover-1.pdf", true))
                 .Object("RENVATECReport", "p4", "p4", "IMMSReport", Report("m2", Time(now.AddMinutes(-2)), "reports/today.pdf", false))
                 .Object("RENVATECReport", "p5", "p5", "IMMSReport", Report("m1", Time(now.AddDays(-10)), "reports/old.pdf", false))
+                .Object("RENVATECExecuteRecord", "r8", "r8", "IMMSExecuteRecord", Run("deleted", Time(now.AddMinutes(-3)), 600, "Cover", "jane", "Error"))
+                .Object("RENVATECReport", "p6", "p6", "IMMSReport", Report("deleted", Time(now.AddMinutes(-3)), "reports/deleted.pdf", false))
                 .WriteTo(site);
             client.SignIn("admin", "admin");
         }
@@ -83,6 +86,10 @@ namespace RENVATEC.Tests
             Assert.Equal("application/ms-excel", excel.Content.Headers.ContentType.MediaType);
             Assert.Contains("MachineUsingDetailText.xls", excel.Content.Headers.GetValues("Content-Disposition").Single());
             Assert.Equal(2 + 3, Regex.Matches(excel.Content.ReadAsStringAsync().Result, "<tr").Count);
+
+            Assert.Equal("null", client.Get("/api/Breeze/CreateMachineUsingDetailTextData?machineUID=deleted&displayCount=2&pageIndex=1&isGetFromDB=true" + Range));
+            string none = client.Get("/api/Breeze/CreateMachineUsingDetailTextExcel?machineUID=deleted" + Range);
+            Assert.Equal(2, Regex.Matches(none, "<tr").Count);
         }
 
         [Fact]
@@ -147,10 +154,13 @@ namespace RENVATEC.Tests
         [Fact]
         public void DashboardsAnswerPerFactoryMachineAndOperator()
         {
-            var factory = client.GetJson("/api/Breeze/CreateFactoriesDashboardReportData?dateFilter=today").Single();
+            var factory = client.GetJson("/api/Breeze/CreateFactoriesDashboardReportData?dateFilter=today")[0];
             Assert.Equal(new[] { 0.5, 0, 1 }, new[] { (double)factory["RunHours"], (double)factory["ReportsInTolerance"], (double)factory["ReportsOutOfTolerance"] });
             Assert.Equal(new[] { "CMM-1:0:0", "CMM-2:0.5:1" }, client.GetJson("/api/Breeze/CreateDevicePerformanceDataForFactories?dateFilter=today").Select(d => d["Name"] + ":" + d["Data"] + ":" + d["Data2"]));
             Assert.Equal(new[] { "joe:0.5:1" }, client.GetJson("/api/Breeze/CreateOperatorPerformanceDataForFactories?dateFilter=today").Select(d => d["Name"] + ":" + d["Data"] + ":" + d["Data2"]));
+            HttpClient jane = site.NewClient();
+            jane.SignIn("jane", "pw");
+            Assert.Empty(jane.GetJson("/api/Breeze/CreateOperatorPerformanceDataForFactories?dateFilter=today"));
 
             double[] hours = new[] { "today", "week", "month", "year" }.Select(f => (double)client.GetJson("/api/Breeze/CreateFactoriesDashboardReportData?dateFilter=" + f)[0]["RunHours"]).ToArray();
             Assert.Equal(hours.OrderBy(h => h), hours);

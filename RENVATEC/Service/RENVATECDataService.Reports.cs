@@ -25,10 +25,15 @@ namespace RENVATEC.Service
             return Runs(startDate, endDate, machineUID).Select(r => new RENVATECReportData { Name = TimeText(r.Start), Data = r.Hours * 60 }).ToList();
         }
 
-        /// <summary>The runs in order of their start; without isGetFromDB the last answer to the same query.</summary>
+        /// <summary>The runs in order of their start (none for an unknown machine); without isGetFromDB the last answer to the same query.</summary>
         public IList<RENVATECExecuteRecord> CreateMachineUsingDetailTextData(string machineUID, DateTime startDate, DateTime endDate, bool isGetFromDB)
         {
-            RENVATECMachine machine = ToMachine(session.GetObjectByUID(machineUID), null, false);
+            IObject machineObject = session.GetObjectByUID(machineUID);
+            if (machineObject == null)
+            {
+                return new List<RENVATECExecuteRecord>();
+            }
+            RENVATECMachine machine = ToMachine(machineObject, null, false);
             return Cached("Runs", machineUID + startDate.Ticks + endDate.Ticks, isGetFromDB, () => Runs(startDate, endDate, machineUID).Select(r => new RENVATECExecuteRecord
             {
                 RENVATECMachine = machine,
@@ -156,12 +161,13 @@ namespace RENVATEC.Service
             DateTime now = DateTime.UtcNow, since = now.AddDays(-days);
             string warningDays;
             int warning = ((Dictionary<string, string>)GetRENVATECOptions()).TryGetValue("WarningDays", out warningDays) ? int.Parse(warningDays, CultureInfo.InvariantCulture) : days;
+            var machineNames = session.QueryObjects(MachineClass).ToDictionary(m => m.UID, m => m.Name);
             var notifies = Reports(since, now).Where(r => !r.IsAllDimensionsInTolerance).Select(r => new RENVATECInfoNotify
             {
                 Type = "Report", Name = r.RENVATECMachine.Name, Content = r.RENVATECReportReportFile, Date = r.RENVATECReportDate
-            }).Concat(Runs(since, now, null).Where(r => r.Status == "Error").Select(r => new RENVATECInfoNotify
+            }).Concat(Runs(since, now, null).Where(r => r.Status == "Error" && machineNames.ContainsKey(r.MachineUID)).Select(r => new RENVATECInfoNotify
             {
-                Type = "Error", Name = session.GetObjectByUID(r.MachineUID).Name, Content = r.RoutineName, Date = r.Start
+                Type = "Error", Name = machineNames[r.MachineUID], Content = r.RoutineName, Date = r.Start
             })).ToList();
             foreach (IObject machine in session.QueryObjects(MachineClass))
             {
@@ -201,10 +207,11 @@ namespace RENVATEC.Service
             }).ToList();
         }
 
-        /// <summary>Per operator, the hours run (Data) and the runs (Data2) over the filter's period.</summary>
+        /// <summary>Per operator, the hours run (Data) and the runs (Data2) on the machines of the user's factories over the filter's period.</summary>
         public IList<RENVATECReportData> CreateOperatorPerformanceDataForFactories(string dateFilter)
         {
-            return Runs(PeriodStart(dateFilter), DateTime.UtcNow, null).GroupBy(r => r.Operator).OrderBy(g => g.Key)
+            var machineUIDs = GetFactories().SelectMany(f => f.RENVATECMachines).Select(m => m.UID).ToList();
+            return Runs(PeriodStart(dateFilter), DateTime.UtcNow, null).Where(r => machineUIDs.Contains(r.MachineUID)).GroupBy(r => r.Operator).OrderBy(g => g.Key)
                 .Select(g => new RENVATECReportData { Name = g.Key, Data = g.Sum(r => r.Hours), Data2 = g.Count() }).ToList();
         }
 
@@ -232,11 +239,11 @@ namespace RENVATEC.Service
             }).Where(r => r.Start >= start && r.Start <= end && (machineUID == null || r.MachineUID == machineUID)).OrderBy(r => r.Start).ToList();
         }
 
-        /// <summary>The reports dated in the range, each with its machine.</summary>
+        /// <summary>The reports dated in the range, each with its machine; those of a machine that is gone are left out.</summary>
         private IEnumerable<RENVATECReport> Reports(DateTime start, DateTime end)
         {
             var machines = session.QueryObjects(MachineClass).ToDictionary(m => m.UID, m => ToMachine(m, null, false));
-            return session.QueryObjects("RENVATECReport").Select(o => new RENVATECReport
+            return session.QueryObjects("RENVATECReport").Where(o => machines.ContainsKey(Property(o, "IMMSReport", "MachineUID"))).Select(o => new RENVATECReport
             {
                 UID = o.UID,
                 RENVATECMachine = machines[Property(o, "IMMSReport", "MachineUID")],
