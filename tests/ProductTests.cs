@@ -61,6 +61,10 @@ namespace RENVATEC.Tests
             var feature = revision["InspectionPlans"][1]["Features"].Single();
             Assert.Equal(new[] { "CIRCLE", "1.5", "1" }, new[] { (string)feature["FeatureType"], (string)feature["Location"]["X"], (string)feature["Direction"]["K"] });
             Assert.Equal(new[] { "D1.FL", "D1.X", "D2.A" }, feature["Dimensions"].Select(d => (string)d["Name"]));
+
+            var blank = client.GetJson("/api/Breeze/GetProductTree?UID=unknown");
+            Assert.Null((string)blank["UID"]);
+            Assert.Empty(client.GetJson("/api/Breeze/GetPartRevisions?partUID=unknown"));
         }
 
         [Fact]
@@ -97,6 +101,10 @@ namespace RENVATEC.Tests
                 Assert.Equal(parts[1], double.TryParse(parts[1], out number) ? ((double)read[parts[0]]).ToString() : (string)read[parts[0]]);
             }
             Assert.Equal(new[] { "cover", "engine" }, new[] { (string)read["partId"], (string)read["productId"] });
+
+            link = (string)client.GetJson("/api/Breeze/SetColorMapCriteria?" + criteria.Replace(" ", "%20").Replace("endDate=2026-03-02%2005:30%20PM", "endDate="));
+            read = (JObject)client.GetJson("/api/Breeze/GetColorMapCriteria?colorMapId=" + link.Substring(link.IndexOf("#/colormap/") + "#/colormap/".Length));
+            Assert.Equal(new[] { "2026-03-02 08:00 AM", null }, new[] { (string)read["startDate"], (string)read["endDate"] });
         }
 
         [Fact]
@@ -125,6 +133,12 @@ namespace RENVATEC.Tests
             var chart = client.GetJson("/api/Breeze/getQDASChart?charId=1001&chartType=1");
             Assert.True((bool)chart["IsSuccess"]);
             Assert.Equal(new[] { 10.0, 10.2 }, JObject.Parse((string)chart["Message"])["values"].Values<double>());
+
+            Upload("K1002 No number\nK2001/1 1\nK2002/1 D1.X.CIR1\nK0001/1 1\n");
+            Upload("K1001 coverA\nK1002 Cover\nK2001/1 1\nK2002/1 D1.X.CIR1\nK2110/1 9.9\nK2111/1 10.1\nK0001/1 10.0\n");
+            Assert.Equal("coverA", (string)client.GetJson("/api/Breeze/GetQdasPartsList").Single()["UID"]);
+            feature = client.GetJson("/api/Breeze/GetQdasStatus").Single()["InspectionPlans"][1]["Features"].Single();
+            Assert.Equal(new[] { "D1.FL::0", "D1.X:2:1001", "D2.A::0" }, feature["Dimensions"].Select(d => d["Name"] + ":" + d["Characteristic"]["status"] + ":" + d["Characteristic"]["charId"]));
         }
 
         [Fact]

@@ -50,6 +50,7 @@ namespace RENVATEC.Tests
             Assert.Equal("Data server initialization..", (string)client.GetJson("/api/Breeze/InitializeDataServerService")["Message"]);
             Assert.Equal("RENVATEC edge client service initialization..", (string)client.GetJson("/api/Breeze/InitializePulseBrokerService")["Message"]);
             Assert.True((bool)client.GetJson("/api/Breeze/InitializePulseServices")["IsSuccess"]);
+            Assert.Equal("true", client.Get("/api/Breeze/SavePulseMachineHubs?machineUID=m3&machineName=CMM-3&hubsJson=" + Hubs(Hub2)));
 
             string port = (string)client.GetJson("/api/Breeze/GetConfig?key=BriveFenBrokerPortNumber");
             var closed = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
@@ -62,6 +63,8 @@ namespace RENVATEC.Tests
                 var result = client.GetJson("/api/Breeze/InitializePulseServices");
                 Assert.False((bool)result["IsSuccess"]);
                 Assert.Equal("Pulse edge client service", (string)result["Message"]);
+                var machines = client.GetJson("/api/Breeze/GetPulseMachines?factoryUID=plant&reloadFactory=true")["PulseMachines"];
+                Assert.Equal(new[] { "CMM-3:3:3" }, machines.Where(m => (bool)m["HasPulseData"]).Select(m => m["Name"] + ":" + m["PulseSensors"][0]["State"] + ":" + m["PulseTypeStates"]["MachinePulseState"]));
             }
             finally
             {

@@ -38,14 +38,14 @@ namespace RENVATEC.Service
             client = broker;
         }
 
-        /// <summary>The sensors with the broker's current state; one the broker doesn't know is offline.</summary>
+        /// <summary>The sensors with the broker's current state; one the broker doesn't know, or without a broker, is offline.</summary>
         public List<PulseSensor> GetSensorStates(List<PulseSensor> sensors)
         {
-            if (client == null || sensors == null || sensors.Count == 0)
+            if (sensors == null || sensors.Count == 0)
             {
                 return sensors;
             }
-            List<SensorState> states = client.getSensorStates(sensors.Select(s => Guid.Parse(s.UID)).ToList());
+            List<SensorState> states = client == null ? new List<SensorState>() : client.getSensorStates(sensors.Select(s => Guid.Parse(s.UID)).ToList());
             foreach (PulseSensor sensor in sensors)
             {
                 SensorState state = states.FirstOrDefault(s => s.SensorGuid == Guid.Parse(sensor.UID));

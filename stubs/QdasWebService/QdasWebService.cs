@@ -108,14 +108,19 @@ namespace QdasWebService
             return JsonConvert.SerializeObject(new { characteristic.charId, characteristic.name, bins });
         }
 
-        /// <summary>The parts of the folder's files in the order of their names; ids count from 1, a characteristic's is part id × 1000 + n.</summary>
+        /// <summary>
+        /// One part per part number (K1001) from the newest file of it, in the order of the parts' first
+        /// uploads; a file without K1001 is left out. Ids count from 1, a characteristic's is part id × 1000 + n.
+        /// </summary>
         private List<Dfq> Read()
         {
             var parts = new List<Dfq>();
-            foreach (string file in Directory.Exists(folder) ? Directory.GetFiles(folder, "*.dfq").OrderBy(f => f) : Enumerable.Empty<string>())
+            var uploads = (Directory.Exists(folder) ? Directory.GetFiles(folder, "*.dfq") : new string[0]).OrderBy(File.GetLastWriteTimeUtc).ThenBy(f => f)
+                .Select(file => File.ReadAllLines(file).Select(l => Regex.Match(l, @"^K(\d{4})(?:/(\d+))?\s+(.*)$")).Where(m => m.Success)
+                    .Select(m => new { Key = m.Groups[1].Value, Index = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0, Value = m.Groups[3].Value.Trim() }).ToList())
+                .GroupBy(fields => fields.Where(f => f.Key == "1001").Select(f => f.Value).FirstOrDefault()).Where(g => g.Key != null).Select(g => g.Last());
+            foreach (var fields in uploads)
             {
-                var fields = File.ReadAllLines(file).Select(l => Regex.Match(l, @"^K(\d{4})(?:/(\d+))?\s+(.*)$")).Where(m => m.Success)
-                    .Select(m => new { Key = m.Groups[1].Value, Index = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0, Value = m.Groups[3].Value.Trim() }).ToList();
                 var dfq = new Dfq { Part = new QDASPart { id = parts.Count + 1 } };
                 dfq.Part.number = fields.Where(f => f.Key == "1001").Select(f => f.Value).FirstOrDefault();
                 dfq.Part.name = fields.Where(f => f.Key == "1002").Select(f => f.Value).FirstOrDefault();

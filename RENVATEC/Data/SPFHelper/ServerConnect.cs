@@ -48,17 +48,18 @@ namespace RENVATEC.Data.SPFHelper
                 .Select(o => new XElement("Product", new XAttribute("Name", o.Name), new XAttribute("ID", o.UID)))));
         }
 
-        /// <summary>A Container of the product with its parts and sub-assemblies.</summary>
+        /// <summary>A Container of the product with its parts and sub-assemblies (empty for an unknown product).</summary>
         public void GetProductAssembly(string productID)
         {
-            Answer(new XElement("Response", new XElement("Container", Structure(SPFSession.GetObjectByUID(productID), StructureRel))));
+            IObject product = SPFSession.GetObjectByUID(productID);
+            Answer(new XElement("Response", new XElement("Container", product == null ? null : Structure(product, StructureRel))));
         }
 
-        /// <summary>A Container of the part's versions, each with what it holds, and the file server's ViewURL.</summary>
+        /// <summary>A Container of the part's versions (none for an unknown part), each with what it holds, and the file server's ViewURL.</summary>
         public void GetPartInfoForProductView(string productID)
         {
             IObject part = SPFSession.GetObjectByUID(productID);
-            var versions = part.GetEnd1Relationships().GetRels("DocumentMasterRevision").GetEnd2s()
+            var versions = part == null ? new List<IObject>() : part.GetEnd1Relationships().GetRels("DocumentMasterRevision").GetEnd2s()
                 .SelectMany(r => r.GetEnd1Relationships().GetRels("DocumentRevisionVersion").GetEnd2s());
             Answer(new XElement("Response", new XElement("Container", versions.Select(v => Structure(v, ContentRel))),
                 new XElement("ViewURL", "http://" + RENVATECApplication.CombineUrl(new[]
@@ -109,12 +110,18 @@ namespace RENVATEC.Data.SPFHelper
             return SPFSession.QueryObjects("RENVATECColorMap").FirstOrDefault(c => c.Name == colorMapId);
         }
 
-        /// <summary>Creates the colour map object and relates its part revision to it.</summary>
+        /// <summary>Creates the colour map object (no property for a missing value) and relates its part revision to it.</summary>
         public void SetColorMap(ColorMapCriteria colorMapCriteria)
         {
             IObject revision = SPFSession.GetObjectByUID(colorMapCriteria.revisionId) ?? throw new InvalidOperationException("No revision " + colorMapCriteria.revisionId);
             IObject colorMap = SPFSession.CreateObject("RENVATECColorMap", colorMapCriteria.colorMapId);
-            Action<string, object> set = (name, value) => colorMap.SetPropertyValue("IMMSColorMap", name, Convert.ToString(value, CultureInfo.InvariantCulture));
+            Action<string, object> set = (name, value) =>
+            {
+                if (value != null)
+                {
+                    colorMap.SetPropertyValue("IMMSColorMap", name, Convert.ToString(value, CultureInfo.InvariantCulture));
+                }
+            };
             set("RENVATECColorMapType", colorMapCriteria.colorMapType);
             set("RENVATECColorMapNumberCycles", colorMapCriteria.numberCycles);
             set("RENVATECColorCyclesPerSecond", colorMapCriteria.cyclesPerSecond);
