@@ -68,6 +68,9 @@ namespace RENVATEC.Tests
             Assert.Equal(new[] { "XY002" }, Page(2, 2, ""));
             Assert.Equal(new[] { "QC001", "QC003", "XY002" }, Page(2, 0, ""));
             Assert.Equal(new[] { "QC001", "QC003" }, Page(5, 1, "qc"));
+
+            Assert.Equal("3", (string)client.GetJson(PageUrl(2, 1, "") + "&isCacheData=true")[0]["Note"]);
+            Assert.All(client.GetJson(PageUrl(2, 0, "") + "&isCacheData=true"), p => Assert.Null((string)p["Note"]));
         }
 
         [Fact]
@@ -104,6 +107,10 @@ namespace RENVATEC.Tests
             Assert.False(Directory.Exists(Path.Combine(machines, "m3")));
             Assert.Equal(new[] { "a.prg", "b.prg" }, client.GetJson("/api/Breeze/GetProgramTerminatedFiles?programUID=" + program).Select(f => (string)f["Name"]));
 
+            var noPath = new JObject { ["entities"] = new JArray(SignInTests.Entity("RENVATECMachine", "Added", "-1", "Name", "CMM-4", "RENVATECMachineDownloadPath", "")) };
+            string m4 = (string)client.PostJson("/api/Breeze/SaveChanges", noPath)["KeyMappings"][0]["RealValue"];
+            client.GetJson("/api/Breeze/SetProgramMachineRel?programUID=" + program + "&machineUID=" + m4);
+            Assert.Equal("False", (string)client.GetJson("/api/Breeze/DownloadProgram?programUID=" + program + "&machineUID=" + m4)[0]);
             SetFiles(program, new[] { Upload("a.prg", "a2") }, "[]");
             Assert.True((bool)client.GetJson("/api/Breeze/PushPrograms")["IsSuccess"]);
             Assert.Equal("a2", File.ReadAllText(Path.Combine(machines, "m1", "a.prg")));

@@ -16,19 +16,19 @@ namespace RENVATEC.Service
     public partial class RENVATECDataService
     {
         private static readonly string[] PictureExtensions = { ".bmp", ".gif", ".jpeg", ".jpg", ".png" };
-        private IList<RENVATECProgram> lastPrograms;
+        private IList<IObject> lastPrograms;
         private string lastProgramsFactory;
 
-        /// <summary>The factory's programs; with isCacheData the list read last for it, when there is one.</summary>
+        /// <summary>The factory's programs; with isCacheData those of the list read last for it, when there is one.</summary>
         public IList<RENVATECProgram> GetFactoryPrograms(string factoryUID, bool isCacheData)
         {
             if (!isCacheData || lastPrograms == null || lastProgramsFactory != factoryUID)
             {
                 IObject factory = session.GetObjectByUID(factoryUID);
-                lastPrograms = factory == null ? null : Related(factory, FactoryProgramRel).Select(ToProgram).ToList();
+                lastPrograms = factory == null ? null : Related(factory, FactoryProgramRel).ToList();
                 lastProgramsFactory = factoryUID;
             }
-            return lastPrograms;
+            return lastPrograms == null ? null : lastPrograms.Select(ToProgram).ToList();
         }
 
         /// <summary>The program of that UID, or of that name (and version, when given), with its files and picture.</summary>
@@ -180,13 +180,14 @@ namespace RENVATEC.Service
             return CurrentFiles(session.GetObjectByUID(programUID)).Select(FileUrl).ToList();
         }
 
-        /// <summary>Delivers every program (all) or that one to each machine it is linked to.</summary>
+        /// <summary>Delivers every program (all) or that one to each machine it is linked to that has a download path.</summary>
         public void RunProgramDownloadTask(bool isAllPrograms, string programUID)
         {
             IEnumerable<IObject> programs = isAllPrograms ? session.QueryObjects(ProgramClass) : new[] { session.GetObjectByUID(programUID) };
             foreach (IObject program in programs.ToList())
             {
-                foreach (IObject machine in program.GetEnd2Relationships().GetRels(MachineProgramRel).GetEnd1s())
+                foreach (IObject machine in program.GetEnd2Relationships().GetRels(MachineProgramRel).GetEnd1s()
+                    .Where(m => !string.IsNullOrEmpty(Property(m, "IMMSMachine", "DownloadPath"))))
                 {
                     DownloadProgram(program.UID, machine.UID);
                 }
