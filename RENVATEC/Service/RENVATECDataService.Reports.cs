@@ -161,7 +161,8 @@ namespace RENVATEC.Service
             DateTime now = DateTime.UtcNow, since = now.AddDays(-days);
             string warningDays;
             int warning = ((Dictionary<string, string>)GetRENVATECOptions()).TryGetValue("WarningDays", out warningDays) ? int.Parse(warningDays, CultureInfo.InvariantCulture) : days;
-            var machineNames = session.QueryObjects(MachineClass).ToDictionary(m => m.UID, m => m.Name);
+            List<IObject> machines = session.QueryObjects(MachineClass).ToList();
+            var machineNames = machines.ToDictionary(m => m.UID, m => m.Name);
             var notifies = Reports(since, now).Where(r => !r.IsAllDimensionsInTolerance).Select(r => new RENVATECInfoNotify
             {
                 Type = "Report", Name = r.RENVATECMachine.Name, Content = r.RENVATECReportReportFile, Date = r.RENVATECReportDate
@@ -169,7 +170,7 @@ namespace RENVATEC.Service
             {
                 Type = "Error", Name = machineNames[r.MachineUID], Content = r.RoutineName, Date = r.Start
             })).ToList();
-            foreach (IObject machine in session.QueryObjects(MachineClass))
+            foreach (IObject machine in machines)
             {
                 string expiry = Property(machine, "IMMSMachine", "ExpiryDate");
                 if (!string.IsNullOrEmpty(expiry) && ParseDate(expiry) <= now.AddDays(warning))
