@@ -59,8 +59,12 @@ namespace RENVATEC.Tests
         }
 
         [Fact]
-        public void ConfigIsReadAndWrittenInWebConfig()
+        public void ConfigIsReadAndWrittenInWebConfigBySignedInUsers()
         {
+            Assert.Equal(HttpStatusCode.Forbidden, client.GetAsync("/api/Breeze/GetConfig?key=SPFPulsePassword").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.Forbidden, client.GetAsync("/api/Breeze/WriteConfig?key=ServerName&val=elsewhere").Result.StatusCode);
+            client.SignIn("admin", "admin");
+
             Assert.Equal("\"localhost\"", client.Get("/api/Breeze/GetConfig?key=ServerName"));
             Assert.Equal("true", client.Get("/api/Breeze/WriteConfig?key=SomeKey&val=x"));
 
@@ -126,6 +130,8 @@ namespace RENVATEC.Tests
             Assert.Equal("part.txt", (string)upload["Filename"]);
             Assert.Equal("one", File.ReadAllText(Path.Combine((string)upload["UploadPath"], "part.txt")));
             Assert.StartsWith(site.SitePath("Uploads"), (string)upload["UploadPath"]);
+            var page = Post("/HotTowel/Upload", "Filedata", "notes.aspx", "two");
+            Assert.Equal("two", client.Get(((string)page["UploadPath"]).Substring(site.SitePath("").Length) + "notes.aspx"));
 
             var dfq = Post("/HotTowel/QDASDFQUpload", "Filename", "x.dfq", "K1001 1");
             Assert.Matches("^[0-9a-f-]{36}\\.dfq$", (string)dfq["Filename"]);

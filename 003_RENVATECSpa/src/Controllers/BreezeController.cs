@@ -143,6 +143,7 @@ namespace RENVATEC.Spa.Controllers
         /// </summary>
         /// <param name="key">The key.</param>
         /// <returns>The config.</returns>
+        [SessionActionFilter]
         [HttpGet]
         public object GetConfig(string key)
         {
@@ -173,6 +174,7 @@ namespace RENVATEC.Spa.Controllers
         /// <param name="key">The key string.</param>
         /// <param name="val">The val string.</param>
         /// <returns>If success, return true, else return false.</returns>
+        [SessionActionFilter]
         [HttpGet]
         public bool WriteConfig(string key, string val)
         {
@@ -776,9 +778,10 @@ namespace RENVATEC.Spa.Controllers
                     {
                         var request = (HttpWebRequest)WebRequest.Create(item);
                         response = request.GetResponse();
-                        if (!response.ContentType.ToLower().StartsWith("text/"))
-                            SaveBinaryFile(response, path + fileName);
+                        var saved = response.ContentType.ToLower().StartsWith("text/") || SaveBinaryFile(response, path + fileName);
                         response.Close();
+                        if (!saved)
+                            throw new IOException(fileName);
                     }
                 }
 
@@ -805,18 +808,16 @@ namespace RENVATEC.Spa.Controllers
                 if (System.IO.File.Exists(fileName))
                     System.IO.File.Delete(fileName);
 
-                Stream stream1 = response.GetResponseStream();
-                Stream stream2 = System.IO.File.Create(fileName);
-
-                int count;
-                while ((count = stream1.Read(buffer1, 0, buffer1.Length)) > 0)
+                using (Stream stream1 = response.GetResponseStream())
+                using (Stream stream2 = System.IO.File.Create(fileName))
                 {
-                    // Write from the source to the destination.
-                    stream2.Write(buffer1, 0, count);
+                    int count;
+                    while ((count = stream1.Read(buffer1, 0, buffer1.Length)) > 0)
+                    {
+                        // Write from the source to the destination.
+                        stream2.Write(buffer1, 0, count);
+                    }
                 }
-
-                stream2.Close();
-                stream1.Close();
             }
             catch
             {
@@ -1183,7 +1184,7 @@ namespace RENVATEC.Spa.Controllers
                 logger.LogBreezeAPIEnter(apiName);
                 var users = _renvatecDataService.GetUsers();
                 var currentUser = GetCurrentUser();
-                var listUser = users.FirstOrDefault(p => p.SPFLoginName == currentUser.SPFLoginName);
+                var listUser = users != null && currentUser != null ? users.FirstOrDefault(p => p.SPFLoginName == currentUser.SPFLoginName) : null;
                 if (listUser != null && currentUser != null)
                 {
                     listUser.Permissions = currentUser.Permissions;
@@ -2335,7 +2336,7 @@ namespace RENVATEC.Spa.Controllers
             {
                 logger.LogBreezeAPIEnter(apiName);
                 IList<MMSCADRevision> revisions = serviceSPF.GetRevisions(partUID);
-                foreach (MMSCADRevision rev in revisions)
+                foreach (MMSCADRevision rev in revisions ?? new List<MMSCADRevision>())
                 {
                     IList<RENVATECInspectionPlan> IPlans = rev.InspectionPlans.OrderByDescending(s => s.Version).ToList();
                     rev.InspectionPlans = IPlans;
@@ -3102,7 +3103,6 @@ namespace RENVATEC.Spa.Controllers
                 serviceSPF.InitializeProductsCache(_renvatecDataService.GetSPFSession());
                 var allHubs = serviceSPF.GetAllAssignedHubs();
                 result = servicePulse.GetAssignedPulseHubs(allHubs);
-                Logout();
                 logger.LogBreezeAPIExit(apiName);
                 return result;
             }
@@ -3111,6 +3111,10 @@ namespace RENVATEC.Spa.Controllers
                 logger.LogError(ex.Message, null);
                 logger.LogBreezeAPIExit(apiName);
                 return result;
+            }
+            finally
+            {
+                Logout();
             }
         }
 

@@ -34,16 +34,16 @@ namespace RENVATEC.Spa.Controllers
                 if (!Directory.Exists(path)) Directory.CreateDirectory(path);
                 string fn = name;
                 Stream sr = formDataHeader.InputStream;
-                FileStream sw = new FileStream(path + fn, FileMode.Create, FileAccess.Write, FileShare.None);
-                byte[] buf = new byte[4096];
-                int bytes;
-                while ((bytes = sr.Read(buf, 0, 4096)) > 0)
+                using (FileStream sw = new FileStream(path + fn, FileMode.Create, FileAccess.Write, FileShare.None))
                 {
-                    sw.Write(buf, 0, bytes);
+                    byte[] buf = new byte[4096];
+                    int bytes;
+                    while ((bytes = sr.Read(buf, 0, 4096)) > 0)
+                    {
+                        sw.Write(buf, 0, bytes);
+                    }
                 }
-                sw.Close();
                 sr.Close();
-                sw.Dispose();
                 sr.Dispose();
 
                 return Json(new

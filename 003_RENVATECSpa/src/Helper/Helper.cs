@@ -58,7 +58,7 @@ namespace RENVATEC.Spa.Helper
             for (var i = 0; i < i_Length; i++)
             {
                 var objRandom = new Random(arrSeed[i]);
-                var intLowBoundary = (int)Math.Pow(10, i_Length);
+                var intLowBoundary = (int)Math.Pow(10, Math.Min(i_Length, 9));
                 arrRandom[i] = objRandom.Next(intLowBoundary, int.MaxValue);
             }
 
@@ -97,13 +97,15 @@ namespace RENVATEC.Spa.Helper
                         var y1 = random.Next(image.Height);
                         var y2 = random.Next(image.Height);
 
-                        g.DrawLine(new Pen(Color.Silver), x1, y1, x2, y2);
+                        using (var pen = new Pen(Color.Silver)) g.DrawLine(pen, x1, y1, x2, y2);
                     }
 
                     var font = new Font("Arial", 12, (FontStyle.Bold | FontStyle.Italic));
                     var brush = new LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height),
                     Color.Blue, Color.DarkRed, 1.2f, true);
                     g.DrawString(validateCode, font, brush, 3, 2);
+                    font.Dispose();
+                    brush.Dispose();
 
                     for (var i = 0; i < 100; i++)
                     {
@@ -113,7 +115,7 @@ namespace RENVATEC.Spa.Helper
                         image.SetPixel(x, y, Color.FromArgb(random.Next()));
                     }
 
-                    g.DrawRectangle(new Pen(Color.Silver), 0, 0, image.Width - 1, image.Height - 1);
+                    using (var pen = new Pen(Color.Silver)) g.DrawRectangle(pen, 0, 0, image.Width - 1, image.Height - 1);
 
                     using (var ms = new System.IO.MemoryStream())
                     {
