@@ -739,8 +739,10 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
             }
 
             string strServerSiteName = url;
+            string strScheme = "http://";
             if (url.ToLower().StartsWith("http"))
             {
+                strScheme = url.Substring(0, url.IndexOf("//", StringComparison.Ordinal) + 2);
                 strServerSiteName = url.Substring(url.IndexOf("//", StringComparison.Ordinal) + 2);
             }
             strServerSiteName = strServerSiteName.Substring(strServerSiteName.IndexOf("/", StringComparison.Ordinal) + 1);
@@ -751,10 +753,10 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
 
             if (string.IsNullOrEmpty(siteName))
             {
-                return "http://" + serverName + "/" + strServerSiteName;
+                return strScheme + serverName + "/" + strServerSiteName;
             }
 
-            return "http://" + serverName + "/" + siteName + "/" + strServerSiteName;
+            return strScheme + serverName + "/" + siteName + "/" + strServerSiteName;
         }
         private void UpdateSPFLSWebServiceAddress()
         {
