@@ -77,7 +77,7 @@ namespace RENVATEC.Service.SPF
         {
             currentRevisions = null;
 
-            if (productId == null)
+            if (productId == null || partRepositorySPFContext == null)
             {
                 return null;
             }
@@ -122,16 +122,17 @@ namespace RENVATEC.Service.SPF
                 return null;
             }
 
-            WebClient myWebClient = new WebClient();
+            using (WebClient myWebClient = new WebClient())
+            {
+                byte[] requestHTML = myWebClient.DownloadData(cadFileUri);
 
-            byte[] requestHTML = myWebClient.DownloadData(cadFileUri);
-
-            return requestHTML;
+                return requestHTML;
+            }
         }
 
         public ColorMapCriteria GetColorMapCriteria(string colorMapId)
         {
-            if (colorMapId == null)
+            if (colorMapId == null || partRepositorySPFContext == null)
             {
                 return null;
             }
