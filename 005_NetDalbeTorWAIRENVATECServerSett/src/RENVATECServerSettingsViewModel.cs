@@ -743,7 +743,7 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
             if (url.ToLower().StartsWith("http"))
             {
                 strScheme = url.Substring(0, url.IndexOf("//", StringComparison.Ordinal) + 2);
-                strServerSiteName = url.Substring(url.IndexOf("//", StringComparison.Ordinal) + 2);
+                strServerSiteName = url.Substring(strScheme.Length);
             }
             strServerSiteName = strServerSiteName.Substring(strServerSiteName.IndexOf("/", StringComparison.Ordinal) + 1);
             if (!string.IsNullOrEmpty(siteName))

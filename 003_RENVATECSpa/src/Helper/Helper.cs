@@ -89,6 +89,7 @@ namespace RENVATEC.Spa.Helper
                 {
                     var random = new Random();
                     g.Clear(Color.White);
+                    var pen = new Pen(Color.Silver);
 
                     for (var i = 0; i < 25; i++)
                     {
@@ -97,7 +98,7 @@ namespace RENVATEC.Spa.Helper
                         var y1 = random.Next(image.Height);
                         var y2 = random.Next(image.Height);
 
-                        using (var pen = new Pen(Color.Silver)) g.DrawLine(pen, x1, y1, x2, y2);
+                        g.DrawLine(pen, x1, y1, x2, y2);
                     }
 
                     var font = new Font("Arial", 12, (FontStyle.Bold | FontStyle.Italic));
@@ -115,7 +116,8 @@ namespace RENVATEC.Spa.Helper
                         image.SetPixel(x, y, Color.FromArgb(random.Next()));
                     }
 
-                    using (var pen = new Pen(Color.Silver)) g.DrawRectangle(pen, 0, 0, image.Width - 1, image.Height - 1);
+                    g.DrawRectangle(pen, 0, 0, image.Width - 1, image.Height - 1);
+                    pen.Dispose();
 
                     using (var ms = new System.IO.MemoryStream())
                     {
