@@ -10,7 +10,7 @@ root=$(cd "$(dirname "$0")" && pwd)
 port=${PORT:-8080}
 run=$(mkdir -p "${RUN_DIR:-$root/run}" && cd "${RUN_DIR:-$root/run}" && pwd)
 site=$run/site
-spa=$root/003_RENVATECSpa
+spa=$root/RENVATEC.Spa
 
 if [ ! -f "$spa/bin/RENVATEC.Spa.dll" ] || [ -n "$(find "$root" -name '*.cs' -newer "$spa/bin/RENVATEC.Spa.dll" -not -path '*/obj/*' -not -path "$root/tests/*" -not -path "$run/*" | head -1)" ]; then
   dotnet build "$root/RENVATEC.slnx" -v q -nologo >&2

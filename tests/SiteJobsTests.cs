@@ -50,9 +50,9 @@ namespace RENVATEC.Tests
             var english = client.GetJson("/api/Breeze/GetResoureceStrings?languageName=en");
             var german = client.GetJson("/api/Breeze/GetResoureceStrings?languageName=de");
 
-            var resx = XDocument.Load(Path.Combine(site.Root, "001_RENVATECStringsProperties/src/Resources.resx")).Root.Elements("data")
+            var resx = XDocument.Load(Path.Combine(site.Root, "RENVATECStrings/Properties/Resources.resx")).Root.Elements("data")
                 .ToDictionary(d => (string)d.Attribute("name"), d => (string)d.Element("value"));
-            var declared = Regex.Matches(File.ReadAllText(Path.Combine(site.Root, "001_RENVATECStringsProperties/src/Resources.cs")), "GetString\\(\"(\\w+)\"");
+            var declared = Regex.Matches(File.ReadAllText(Path.Combine(site.Root, "RENVATECStrings/Properties/Resources.cs")), "GetString\\(\"(\\w+)\"");
             Assert.Equal(declared.Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n), resx.Keys.OrderBy(n => n));
             Assert.Equal(resx, ((JObject)english).Properties().ToDictionary(p => p.Name, p => (string)p.Value));
             Assert.Equal(english.ToString(), german.ToString());

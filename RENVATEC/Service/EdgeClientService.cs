@@ -10,8 +10,9 @@ using Service.RENVATECEdgeClient.BriveFenBrokerService;
 namespace RENVATEC.Service
 {
     /// <summary>
-    /// The session's client of the sensor broker (part 004's BriveFenBrokerServiceClient) at
-    /// http://serverName:portNumber/siteName, over the binding bindingType names (basic or wsHttp).
+    /// The session's client of the sensor broker (Service.RENVATECEdgeClient's
+    /// BriveFenBrokerServiceClient) at http://serverName:portNumber/siteName, over the binding
+    /// bindingType names (basic or wsHttp).
     /// </summary>
     [IoC(IocBehavior.Enable, Lifetime = IocLifetime.PerSession)]
     public class EdgeClientService : IMMSEdgeClientService

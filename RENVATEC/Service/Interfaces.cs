@@ -59,7 +59,7 @@ namespace RENVATEC.Service.Interfaces
         PulseDashboardConfig GetPulseDashboardConfig(string enabled, string interval);
     }
 
-    /// <summary>The sensor broker, reached through part 004's client.</summary>
+    /// <summary>The sensor broker, reached through Service.RENVATECEdgeClient's client.</summary>
     public interface IMMSEdgeClientService
     {
         bool enabled { get; set; }

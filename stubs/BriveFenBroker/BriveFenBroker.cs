@@ -1,6 +1,6 @@
 // Stand-in for the sensor broker (it can't be had here): a WCF service on this machine that
-// implements the contract of part 004 over broker.json in its data folder: sensor states and
-// settings, events per hub and the version. Usage: BriveFenBroker.exe ADDRESS DATA_FOLDER
+// implements the contract of Service.RENVATECEdgeClient over broker.json in its data folder: sensor
+// states and settings, events per hub and the version. Usage: BriveFenBroker.exe ADDRESS DATA_FOLDER
 using System;
 using System.Collections.Generic;
 using System.IO;
