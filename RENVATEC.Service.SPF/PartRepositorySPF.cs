@@ -361,19 +361,19 @@ namespace RENVATEC.Service.SPF
                 // children become leaf parts.
                 if (productStruct.Children.Count > 0)
                 {
-                    foreach (StructuredObject childs in productStruct.Children)
+                    foreach (StructuredObject child in productStruct.Children)
                     {
                         // Don't process file objects.
-                        if (!(childs.IObject.ClassDefinitionUID == "RENVATECFile"))
+                        if (!(child.IObject.ClassDefinitionUID == "RENVATECFile"))
                         {
-                            if (!this.isAssembly(childs))
+                            if (!this.isAssembly(child))
                             {
                                 if (renvatecPart.PartChildren == null)
                                 {
                                     renvatecPart.PartChildren = new List<RENVATECPart>();
                                 }
 
-                                RENVATECPart singlePart = this.buildPart(childs);
+                                RENVATECPart singlePart = this.buildPart(child);
                                 renvatecPart.PartChildren.Add(singlePart);
                             }
                             else
@@ -383,7 +383,7 @@ namespace RENVATEC.Service.SPF
                                     renvatecPart.PartChildren = new List<RENVATECPart>();
                                 }
 
-                                RENVATECPart childPart = this.convertAssembly(childs);
+                                RENVATECPart childPart = this.convertAssembly(child);
                                 renvatecPart.PartChildren.Add(childPart);
                             }
                         }
@@ -942,20 +942,20 @@ namespace RENVATEC.Service.SPF
                                             {
                                                 if (additionalAxi != null)
                                                 {
-                                                    string axixName = additionalAxi.Split(',')[0];
-                                                    if (axixName.ToLower().Equals("flatness"))
+                                                    string axisName = additionalAxi.Split(',')[0];
+                                                    if (axisName.ToLower().Equals("flatness"))
                                                     {
-                                                        axixName = "FL";
+                                                        axisName = "FL";
                                                     }
-                                                    else if (axixName.ToLower().Equals("roundness"))
+                                                    else if (axisName.ToLower().Equals("roundness"))
                                                     {
-                                                        axixName = "RN";
+                                                        axisName = "RN";
                                                     }
-                                                    else if (axixName.ToLower().Equals("straightness"))
+                                                    else if (axisName.ToLower().Equals("straightness"))
                                                     {
-                                                        axixName = "ST";
+                                                        axisName = "ST";
                                                     }
-                                                    else if (axixName.ToLower().Equals("v"))
+                                                    else if (axisName.ToLower().Equals("v"))
                                                     {
                                                         continue;
                                                     }
@@ -963,7 +963,7 @@ namespace RENVATEC.Service.SPF
                                                     // The name suffix (axis, ".A", ".M") is what
                                                     // findQdasCharacteristic uses as the dimension part
                                                     // of the lookup key.
-                                                    RENVATECDimension renvatecDimension = this.createDimension(dimensionName + "." + axixName, dimensionType, dimensionUID, featureName);
+                                                    RENVATECDimension renvatecDimension = this.createDimension(dimensionName + "." + axisName, dimensionType, dimensionUID, featureName);
                                                     dimensionList.Add(renvatecDimension);
                                                 }
                                             }
@@ -1248,12 +1248,12 @@ namespace RENVATEC.Service.SPF
 
                 // Build the keys list.
                 string keys = string.Empty;
-                foreach (var charastic in this.qdasCharacteristics)
+                foreach (var characteristic in this.qdasCharacteristics)
                 {
                     // Every stored characteristic is included, not only the matched ones, and each
                     // id is followed by ';', so a non-empty result always ends with a trailing
                     // ';'.
-                    keys += charastic.Value.charId + ";";
+                    keys += characteristic.Value.charId + ";";
                 }
 
                 // Write the exit log
@@ -1288,9 +1288,9 @@ namespace RENVATEC.Service.SPF
                 // children is a design document version, revision or master.
                 if (partStruct.Children.Count > 0)
                 {
-                    foreach (StructuredObject childs in partStruct.Children)
+                    foreach (StructuredObject child in partStruct.Children)
                     {
-                        if (childs.IObject.ClassDefinitionUID == "SPFDesignDocVersion" || childs.IObject.ClassDefinitionUID == "SPFDesignDocRevision" || childs.IObject.ClassDefinitionUID == "SPFDesignDocMaster")
+                        if (child.IObject.ClassDefinitionUID == "SPFDesignDocVersion" || child.IObject.ClassDefinitionUID == "SPFDesignDocRevision" || child.IObject.ClassDefinitionUID == "SPFDesignDocMaster")
                         {
                             // Write the exit log
                             this.logger.LogExit(methodName);
@@ -1330,9 +1330,9 @@ namespace RENVATEC.Service.SPF
                 IList<RENVATECFeature> features = new List<RENVATECFeature>();
 
                 List<RENVATECInspectionPlan> inspections = new List<RENVATECInspectionPlan>();
-                RENVATECInspectionPlan fakeFP = new RENVATECInspectionPlan();
-                fakeFP.Features = features;
-                inspections.Add(fakeFP);
+                RENVATECInspectionPlan emptyPlan = new RENVATECInspectionPlan();
+                emptyPlan.Features = features;
+                inspections.Add(emptyPlan);
 
                 // Write the exit log
                 this.logger.LogExit(methodName);

@@ -122,11 +122,9 @@ namespace RENVATEC.Service.SPF
                 return null;
             }
 
-            using (WebClient myWebClient = new WebClient())
+            using (WebClient webClient = new WebClient())
             {
-                byte[] requestHTML = myWebClient.DownloadData(cadFileUri);
-
-                return requestHTML;
+                return webClient.DownloadData(cadFileUri);
             }
         }
 

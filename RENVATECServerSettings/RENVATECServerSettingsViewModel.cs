@@ -173,7 +173,7 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
 
         #endregion
 
-        #region Private fileds
+        #region Private fields
 
         // To save the tool setting
         private string _serverName = string.Empty;
@@ -381,17 +381,17 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
                 {
                     continue;
                 }
-                foreach (Object varNode in childList)
+                foreach (XmlNode varNode in childList)
                 {
                     // Elements without a key attribute are skipped. An element that has a key is
                     // expected to also carry a value attribute.
-                    if (!(varNode is XmlElement) || ((XmlElement)varNode).Attributes["key"] == null)
+                    if (!(varNode is XmlElement) || varNode.Attributes["key"] == null)
                     {
                         continue;
                     }
 
-                    string strValue = ((XmlElement)varNode).Attributes["value"].Value;
-                    switch (((XmlElement)varNode).Attributes["key"].Value)
+                    string strValue = varNode.Attributes["value"].Value;
+                    switch (varNode.Attributes["key"].Value)
                     {
                         case "SiteName":
                             SiteName = strValue;
@@ -473,57 +473,57 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
                     {
                         continue;
                     }
-                    foreach (Object varNode in childList)
+                    foreach (XmlNode varNode in childList)
                     {
-                        if (!(varNode is XmlElement) || ((XmlElement)varNode).Attributes["key"] == null)
+                        if (!(varNode is XmlElement) || varNode.Attributes["key"] == null)
                         {
                             continue;
                         }
 
-                        string strValue = ((XmlElement)varNode).Attributes["value"].Value;
-                        switch (((XmlElement)varNode).Attributes["key"].Value)
+                        string strValue = varNode.Attributes["value"].Value;
+                        switch (varNode.Attributes["key"].Value)
                         {
                             case "ServerName":
                                 // Each value is written only when it differs from the current one.
                                 // Any difference marks the XML copy for saving.
                                 if (!String.Equals(strValue, ServerName))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = ServerName;
+                                    varNode.Attributes["value"].Value = ServerName;
                                     bNeedSaveFile = true;
                                 }
                                 break;
                             case "FileServerName":
                                 if (!String.Equals(strValue, FileServerName))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = FileServerName;
+                                    varNode.Attributes["value"].Value = FileServerName;
                                     bNeedSaveFile = true;
                                 }
                                 break;
                             case "SiteName":
                                 if (!String.Equals(strValue, SiteName))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = SiteName;
+                                    varNode.Attributes["value"].Value = SiteName;
                                     bNeedSaveFile = true;
                                 }
                                 break;
                             case "FileSiteName":
                                 if (!String.Equals(strValue, FileSiteName))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = FileSiteName;
+                                    varNode.Attributes["value"].Value = FileSiteName;
                                     bNeedSaveFile = true;
                                 }
                                 break;
                             case "VaultPath":
                                 if (!String.Equals(strValue, VaultPath))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = VaultPath;
+                                    varNode.Attributes["value"].Value = VaultPath;
                                     bNeedSaveFile = true;
                                 }
                                 break;
                             case "QDasServerName":
                                 if (!String.Equals(strValue, QDasServerName))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = QDasServerName;
+                                    varNode.Attributes["value"].Value = QDasServerName;
                                     // Changes to server names used in endpoint addresses also
                                     // require the service addresses to be rewritten.
                                     bNeedSaveFile = true;
@@ -533,7 +533,7 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
                             case "QDasSiteName":
                                 if (!String.Equals(strValue, QDasSiteName))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = QDasSiteName;
+                                    varNode.Attributes["value"].Value = QDasSiteName;
                                     bNeedSaveFile = true;
                                     bNeedUpdateServiceLocation = true;
                                 }
@@ -541,7 +541,7 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
                             case "DataServerName":
                                 if (!String.Equals(strValue, DataServerName))
                                 {
-                                    ((XmlElement)varNode).Attributes["value"].Value = DataServerName;
+                                    varNode.Attributes["value"].Value = DataServerName;
                                     bNeedSaveFile = true;
                                     bNeedUpdateServiceLocation = true;
                                 }
@@ -686,38 +686,38 @@ namespace Net.DalbeTor.WAI.RENVATECServerSettings
                 {
                     // Only endpoint elements that carry both name and address are considered.
                     // Comments and other nodes are skipped.
-                    if (!(endpoint.Name == "endpoint" && endpoint is XmlElement && ((XmlElement)endpoint).Attributes["name"] != null && ((XmlElement)endpoint).Attributes["address"] != null))
+                    if (!(endpoint.Name == "endpoint" && endpoint is XmlElement && endpoint.Attributes["name"] != null && endpoint.Attributes["address"] != null))
                     {
                         continue;
                     }
 
-                    switch (((XmlElement)endpoint).Attributes["name"].Value)
+                    switch (endpoint.Attributes["name"].Value)
                     {
                         case "IQdas_Web_ServicePort":
-                            strNewAddress = ReplaceUrlWithServerSiteName(((XmlElement)endpoint).Attributes["address"].Value, QDasServerName, QDasSiteName);
+                            strNewAddress = ReplaceUrlWithServerSiteName(endpoint.Attributes["address"].Value, QDasServerName, QDasSiteName);
                             if (string.IsNullOrEmpty(strNewAddress))
                             {
                                 break;
                             }
-                            ((XmlElement)endpoint).Attributes["address"].Value = strNewAddress;
+                            endpoint.Attributes["address"].Value = strNewAddress;
                             break;
 
                         case "basic":
-                            strNewAddress = ReplaceUrlWithServerSiteName(((XmlElement)endpoint).Attributes["address"].Value, DataServerName);
+                            strNewAddress = ReplaceUrlWithServerSiteName(endpoint.Attributes["address"].Value, DataServerName);
                             if (string.IsNullOrEmpty(strNewAddress))
                             {
                                 break;
                             }
-                            ((XmlElement)endpoint).Attributes["address"].Value = strNewAddress;
+                            endpoint.Attributes["address"].Value = strNewAddress;
                             break;
 
                         case "wsHttp":
-                            strNewAddress = ReplaceUrlWithServerSiteName(((XmlElement)endpoint).Attributes["address"].Value, DataServerName);
+                            strNewAddress = ReplaceUrlWithServerSiteName(endpoint.Attributes["address"].Value, DataServerName);
                             if (string.IsNullOrEmpty(strNewAddress))
                             {
                                 break;
                             }
-                            ((XmlElement)endpoint).Attributes["address"].Value = strNewAddress;
+                            endpoint.Attributes["address"].Value = strNewAddress;
                             break;
                     }
                 }

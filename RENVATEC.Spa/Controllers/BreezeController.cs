@@ -462,14 +462,13 @@ namespace RENVATEC.Spa.Controllers
             try
             {
                 var uploadsFolder = HttpContext.Current.Server.MapPath("~/Uploads/");
-                foreach (var dire in directorys)
+                foreach (var directory in directorys)
                 {
-                    if (!IsInsideFolder(dire, uploadsFolder))
+                    if (!IsInsideFolder(directory, uploadsFolder))
                     {
-                        throw new UnauthorizedAccessException("Access to the path '" + dire + "' is denied.");
+                        throw new UnauthorizedAccessException("Access to the path '" + directory + "' is denied.");
                     }
-                    DirectoryInfo direction = new DirectoryInfo(dire);
-                    direction.Delete(true);
+                    new DirectoryInfo(directory).Delete(true);
                 }
                 result.IsSuccess = true;
                 result.Message = "Delete files successfully!";
@@ -800,31 +799,31 @@ namespace RENVATEC.Spa.Controllers
 
         private bool SaveBinaryFile(WebResponse response, string fileName)
         {
-            bool Value = true;
-            byte[] buffer1 = new byte[1024];
+            bool saved = true;
+            byte[] buffer = new byte[1024];
 
             try
             {
                 if (System.IO.File.Exists(fileName))
                     System.IO.File.Delete(fileName);
 
-                using (Stream stream1 = response.GetResponseStream())
-                using (Stream stream2 = System.IO.File.Create(fileName))
+                using (Stream source = response.GetResponseStream())
+                using (Stream destination = System.IO.File.Create(fileName))
                 {
                     int count;
-                    while ((count = stream1.Read(buffer1, 0, buffer1.Length)) > 0)
+                    while ((count = source.Read(buffer, 0, buffer.Length)) > 0)
                     {
                         // Write from the source to the destination.
-                        stream2.Write(buffer1, 0, count);
+                        destination.Write(buffer, 0, count);
                     }
                 }
             }
             catch
             {
-                Value = false;
+                saved = false;
             }
 
-            return Value;
+            return saved;
         }
 
 
@@ -1394,9 +1393,9 @@ namespace RENVATEC.Spa.Controllers
             try
             {
                 logger.LogBreezeAPIEnter(apiName);
-                var iso4200Currency = _renvatecDataService.CurrencyCodeMapper(productionCurrency);
+                var currencySymbol = _renvatecDataService.CurrencyCodeMapper(productionCurrency);
                 logger.LogBreezeAPIExit(apiName);
-                return iso4200Currency == null ? null : iso4200Currency;
+                return currencySymbol;
             }
             catch (Exception ex)
             {
@@ -2713,9 +2712,9 @@ namespace RENVATEC.Spa.Controllers
             {
                 logger.LogBreezeAPIEnter(apiName);
                 logger.LogInfo("BreezeController[getVODFrameMetaData] Criteria: " + criteria.ToString());
-                var unxVODMetaData = serviceDataServer.getVODFrameMetaData(criteria);
-                logger.LogInfo("BreezeController[getVODFrameMetaData] VOD metadata: " + JsonHelper.ToJson(unxVODMetaData));
-                result.Message = JsonHelper.ToJson(unxVODMetaData);
+                var vodMetaData = serviceDataServer.getVODFrameMetaData(criteria);
+                logger.LogInfo("BreezeController[getVODFrameMetaData] VOD metadata: " + JsonHelper.ToJson(vodMetaData));
+                result.Message = JsonHelper.ToJson(vodMetaData);
                 result.IsSuccess = result.Message != null;
                 logger.LogBreezeAPIExit(apiName);
                 return result;

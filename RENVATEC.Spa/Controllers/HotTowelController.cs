@@ -32,24 +32,23 @@ namespace RENVATEC.Spa.Controllers
             try
             {
                 if (!Directory.Exists(path)) Directory.CreateDirectory(path);
-                string fn = name;
-                Stream sr = formDataHeader.InputStream;
-                using (FileStream sw = new FileStream(path + fn, FileMode.Create, FileAccess.Write, FileShare.None))
+                Stream input = formDataHeader.InputStream;
+                using (FileStream output = new FileStream(path + name, FileMode.Create, FileAccess.Write, FileShare.None))
                 {
                     byte[] buf = new byte[4096];
                     int bytes;
-                    while ((bytes = sr.Read(buf, 0, 4096)) > 0)
+                    while ((bytes = input.Read(buf, 0, buf.Length)) > 0)
                     {
-                        sw.Write(buf, 0, bytes);
+                        output.Write(buf, 0, bytes);
                     }
                 }
-                sr.Close();
-                sr.Dispose();
+                input.Close();
+                input.Dispose();
 
                 return Json(new
                 {
                     Success = true,
-                    Filename = fn,
+                    Filename = name,
                     UploadPath = path
                 }, "text/html");
             }

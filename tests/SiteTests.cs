@@ -10,14 +10,14 @@ using Xunit;
 
 namespace RENVATEC.Tests
 {
-    /// <summary>The jobs that need no outside server, called as the browser calls them.</summary>
+    /// <summary>The calls that need no outside server, made as the browser makes them.</summary>
     [Collection("Site")]
-    public class SiteJobsTests
+    public class SiteTests
     {
         private readonly SiteFixture site;
         private readonly HttpClient client;
 
-        public SiteJobsTests(SiteFixture site)
+        public SiteTests(SiteFixture site)
         {
             this.site = site;
             client = site.NewClient();
