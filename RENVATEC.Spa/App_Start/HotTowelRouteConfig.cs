@@ -6,7 +6,7 @@ using System.Web.Routing;
 namespace RENVATEC.Spa.App_Start {
     public static class HotTowelRouteConfig {
         public static void RegisterHotTowelPreStart() {
-            RouteCollectionExtensions.MapRoute(RouteTable.Routes, "HotTowelMvc", "{controller}/{action}/{id}", new {
+            RouteTable.Routes.MapRoute("HotTowelMvc", "{controller}/{action}/{id}", new {
                 controller = "HotTowel", action = "Index", id = System.Web.Mvc.UrlParameter.Optional
             });
         }

@@ -537,9 +537,9 @@ namespace RENVATEC.Spa.Controllers
                 string sValidateCode = validateCode.CreateValidateCode(5);
                 byte[] bImage = validateCode.CreateValidateGraphic(sValidateCode);
                 string imgPre = "data:image/png;base64," + Convert.ToBase64String(bImage, 0, bImage.Length);
-                string[] rl = new string[] { imgPre, sValidateCode };
+                string[] result = new string[] { imgPre, sValidateCode };
                 logger.LogBreezeAPIExit(apiName);
-                return rl;
+                return result;
 
             }
             catch (Exception ex)
