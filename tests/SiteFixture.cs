@@ -29,6 +29,8 @@ namespace RENVATEC.Tests
             };
             info.EnvironmentVariables["PORT"] = Port.ToString();
             info.EnvironmentVariables["RUN_DIR"] = RunDir;
+            // ASP.NET may restart the site (dropping its sessions) on a Web.config save through WriteConfig; Mono only at times.
+            info.EnvironmentVariables["MONO_MANAGED_WATCHER"] = "disabled";
             start = Process.Start(info);
             string line;
             while ((line = start.StandardOutput.ReadLine()) != null && !line.StartsWith("RENVATEC back end: "))
